@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class Shell : MonoBehaviour
+{
+	public bool isEnemy;
+
+	public Transform father;
+
+	private GameObject collidingObj;
+
+	private GameObject impact;
+
+	private Ship ship;
+
+	private Shell shell;
+
+	public bool destroyOnCollision = true;
+
+	private bool isShip;
+
+	private bool isShell;
+
+	private bool vsShip;
+
+	private bool vsShell;
+
+	private float interuptionX;
+
+	private float interuptionZ;
+
+	public void OnTriggerEnter(Collider obj)
+	{
+		collidingObj = obj.gameObject;
+		ship = collidingObj.GetComponent<Ship>();
+		shell = collidingObj.GetComponent<Shell>();
+		isShip = ship != null;
+		isShell = shell != null;
+		vsShip = isShip && isEnemy != ship.isEnemy;
+		vsShell = isShell && isEnemy != shell.isEnemy;
+		if (vsShip)
+		{
+			if (!ship.immune)
+			{
+				ship.Armor--;
+				if (ship.armor > 0 && ship.isInteruptable)
+				{
+					ship.interrupt();
+				}
+			}
+			else if (ship.isField)
+			{
+				ship.fieldFx.SetActive(value: true);
+			}
+		}
+		if (vsShell && shell.destroyOnCollision)
+		{
+			Object.Destroy(collidingObj);
+		}
+		if (vsShip || vsShell)
+		{
+			impact = Object.Instantiate(GameStage.psImpact, base.transform.position, collidingObj.transform.rotation);
+			Object.Destroy(impact, 2f);
+			if (destroyOnCollision)
+			{
+				Object.Destroy(base.gameObject);
+			}
+			GameSound.Impact.Play();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DefenceBotAnimationEvents : MonoBehaviour {
+	void finishAttack() {
+		transform.parent.GetComponent<DefenceBot>().Attack = false;
+	}
+}
