@@ -82,6 +82,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (active == value) return;
+            if (StandIn.building) { active = value; return; }
             bool was = activeInHierarchy;
             active = value;
             bool now = activeInHierarchy;

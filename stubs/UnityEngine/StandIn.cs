@@ -97,7 +97,13 @@ namespace UnityEngine
         {
             MethodInfo m = Method(target.GetType(), name);
             if (m == null) return false;
-            try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+            ParameterInfo[] ps = m.GetParameters();
+            if (ps.Length == 1 && arg is GameObject other && !ps[0].ParameterType.IsInstanceOfType(other))
+            {
+                Collider c = other.GetComponent<Collider>();
+                arg = ps[0].ParameterType == typeof(Collision) ? new Collision { collider = c } : (object)c;
+            }
+            try { m.Invoke(target, ps.Length == 0 ? null : new[] { arg }); }
             catch (TargetInvocationException e) { LogException(e.InnerException); }
             catch (Exception e) { LogException(e); }
             return true;
@@ -106,7 +112,8 @@ namespace UnityEngine
         internal static void LogException(Exception e)
         {
             log(e.GetType().FullName + ": " + e.Message);
-            log(e.StackTrace);
+            foreach (string line in (e.StackTrace ?? string.Empty).Split('\n'))
+                if (!line.Contains("System.Reflection") && !line.Contains("InvokeStub")) log(line.TrimEnd());
         }
 
         // ---- life cycle ----
@@ -245,14 +252,18 @@ namespace UnityEngine
             }
             if (fixedAccumulator > Time.fixedDeltaTime) fixedAccumulator = 0f;
 
-            foreach (Behaviour b in startQueue.ToArray())
+            for (bool more = true; more;)
             {
-                if (b.destroyed) { startQueue.Remove(b); continue; }
-                if (b.enabled && b.gameObject.activeInHierarchy && !b.started)
+                more = false;
+                foreach (Behaviour b in startQueue.ToArray())
                 {
-                    b.started = true;
-                    startQueue.Remove(b);
-                    Send(b, "Start");
+                    if (b.destroyed) { startQueue.Remove(b); continue; }
+                    if (b.enabled && b.gameObject.activeInHierarchy && !b.started)
+                    {
+                        b.started = more = true;
+                        startQueue.Remove(b);
+                        Send(b, "Start");
+                    }
                 }
             }
             ForEachBehaviour("Update");

@@ -63,6 +63,7 @@ namespace UnityEngine
             else StandIn.AddRoot(gameObject);
             if (worldPositionStays) { position = wp; rotation = wr; }
             bool now = gameObject.activeInHierarchy;
+            if (StandIn.building) return;
             if (!was && now) StandIn.Activate(gameObject);
             else if (was && !now) StandIn.Deactivate(gameObject);
         }
