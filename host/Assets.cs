@@ -144,7 +144,7 @@ public static class Assets
 
         StandIn.Prefab("Prefabs/Particles/PSArray", () =>
         {
-            GameObject g = Go("PSArray", (Transform)null, typeof(PSArray)).Renders("Hull").Box(new Vector3(1.5f, 1f, 1.5f));
+            GameObject g = Go("PSArray", (Transform)null, typeof(PSArray)).Renders("Hull").Box(new Vector3(1.5f, 1f, 1.5f)).With<PSArray>(p => p.immune = true);
             for (int i = 1; i <= 4; i++)
                 Go("PS" + i, g, typeof(ParticleSystem), typeof(PSToCollect)).With<PSToCollect>(p => p.collectLimit = 10);
             Go("Ship", g).Renders("Hull");

@@ -249,6 +249,7 @@ namespace UnityEngine
                 ForEachBehaviour("FixedUpdate");
                 Physics.Step(Time.fixedDeltaTime);
                 Time.deltaTime = dt;
+                RunDestroys();
             }
             if (fixedAccumulator > Time.fixedDeltaTime) fixedAccumulator = 0f;
 
@@ -271,13 +272,7 @@ namespace UnityEngine
             ForEachBehaviour("LateUpdate");
             AudioSource.Advance(FRAME);
 
-            for (int i = 0; i < delayed.Count; i++)
-                if (delayed[i].Value <= Time.time + 1e-5f)
-                {
-                    Object o = delayed[i].Key;
-                    delayed.RemoveAt(i--);
-                    if (!o.destroyed) DestroyNow(o);
-                }
+            RunDestroys();
 
             if (pendingScene != null)
             {
@@ -285,6 +280,17 @@ namespace UnityEngine
                 pendingScene = null;
                 LoadScene(s);
             }
+        }
+
+        static void RunDestroys()
+        {
+            for (int i = 0; i < delayed.Count; i++)
+                if (delayed[i].Value <= Time.time + 1e-5f)
+                {
+                    Object o = delayed[i].Key;
+                    delayed.RemoveAt(i--);
+                    if (!o.destroyed) DestroyNow(o);
+                }
         }
 
         static void ForEachBehaviour(string message)
