@@ -98,12 +98,12 @@ public static class Assets
 
         Ship<FighterI>(global::Ship.FIGHTER_I, "FighterI", "WeaponPoint");
         Ship<Interseptor>(global::Ship.INTERSEPTOR, "Interseptor");
-        Ship<Turret>(global::Ship.TURRET, "TurretBase", "WeaponPoint");
+        Ship<Turret>(global::Ship.TURRET, "TurretBase", "WeaponPoint").transform.rotation = Quaternion.Euler(0, 180f, 0);
         Ship<PlateI>(global::Ship.PLATE_I, "PlateI", "WeaponPoint");
 
         StandIn.Prefab(global::Ship.BLOCKADE_SHIP, () =>
         {
-            GameObject g = Go("BlockShip", (Transform)null, typeof(BlockShip)).Body(true).Box(new Vector3(2.4f, 1f, 2.4f));
+            GameObject g = Go("BlockShip", (Transform)null, typeof(BlockShip)).Body(true).Box(new Vector3(2.4f, 1f, 2.4f)).With<BlockShip>(b => b.speed = 2f);
             Go("Block", g).Renders("Block");
             g.Get<BlockShip>().WeaponPoints = Children(g, "WeaponPoint");
             Children(g, "Frame", "Lights", "Base");
@@ -123,6 +123,7 @@ public static class Assets
             }
             FighterV v = g.Get<FighterV>();
             v.AddonPoints = plates;
+            v.speed = 1f;
             v.WeaponPoints = Children(g, "WeaponLeft", "WeaponRight");
             return g;
         });
@@ -200,7 +201,7 @@ public static class Assets
             GameObject g = Patch("SilvaCavePatch1").Tagged("GroundTerrain");
             GroundDefences d = g.Get<GroundDefences>();
             d.Defences = new System.Collections.Generic.List<GameObject>();
-            for (int i = 0; i < 3; i++) d.Defences.Add(Go("DefencePoint" + i, g).At(-4f + 4f * i, 3f, 0f));
+            for (int i = 0; i < 3; i++) d.Defences.Add(Go("DefencePoint" + i, g).At(-4f + 4f * i, 3.66f, 0f));
             return g;
         });
         StandIn.Prefab(GameGraphics.STAGE_TRIGGER, () => Go("StageTrigger", (Transform)null, typeof(TerrainTrigger)).Box(new Vector3(40f, 40f, 0.5f)));

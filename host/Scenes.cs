@@ -35,7 +35,7 @@ public static class Scenes
         }
         Go("Memory", (Transform)null, typeof(Memory));
         Go("EventSystem", (Transform)null, typeof(EventSystem));
-        GameObject camera = Go("Main Camera", (Transform)null, typeof(Camera)).Tagged("MainCamera");
+        GameObject camera = Go("MainCamera", (Transform)null, typeof(Camera)).Tagged("MainCamera");
         foreach (Type t in cameraComponents) camera.AddComponent(t);
         camera.transform.position = cameraPosition;
         camera.transform.rotation = cameraRotation;

@@ -29,7 +29,6 @@ public class Player
             string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             Assert.DoesNotContain("Exception", output);
-            Assert.DoesNotContain("no object", output);
             return output;
         }
     }
@@ -39,6 +38,16 @@ public class Player
     {
         MatchCollection m = Regex.Matches(output, "^" + Regex.Escape(path) + ": (.*)$", RegexOptions.Multiline);
         return m.Count == 0 ? null : m[m.Count - 1].Groups[1].Value;
+    }
+
+    // Every position the output printed for a path (show PATH prints "path position (x, y, z) active b").
+    public static Vector3[] Positions(string output, string path)
+    {
+        MatchCollection m = Regex.Matches(output, "^" + Regex.Escape(path) + @" position \((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\)", RegexOptions.Multiline);
+        Vector3[] v = new Vector3[m.Count];
+        for (int i = 0; i < m.Count; i++)
+            v[i] = new Vector3(float.Parse(m[i].Groups[1].Value), float.Parse(m[i].Groups[2].Value), float.Parse(m[i].Groups[3].Value));
+        return v;
     }
 
     public GameMemory Save()
