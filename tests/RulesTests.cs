@@ -53,6 +53,7 @@ public class RulesTests
     [Fact]
     public void EnhancementFollowsTheFireRateModAndItsCaps()
     {
+        Folder();
         Memory.GAME_MEMORY = new GameMemory();
         Memory.GAME_MEMORY.fireFrqMod = -0.04f;
         WeaponBallance pulse = ShipLoadout.getIndependentWeaponBallance("Pulse");

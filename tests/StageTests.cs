@@ -93,3 +93,57 @@ public class StageTests
         Assert.Equal(GameGraphics.STAGE_CAMERA_DEFAULT_POS, camera[1]);
     }
 }
+
+public class StageEndTests
+{
+    const string START = "click Canvas/StartStage;wait 1.5;";
+
+    static Player Saved(System.Action<GameMemory> change)
+    {
+        Player player = new Player();
+        GameMemory save = player.Save();
+        save.version = "1.1.2a Beta";
+        change(save);
+        save.saveData();
+        return player;
+    }
+
+    [Fact]
+    public void AWonStageSavesItsRatingHiScoreAndNextMission()
+    {
+        Player player = Saved(s => s.armor = 60);
+        string output = player.Play(START + "wait 170;show;click Canvas/StateSuccess/ReturnToBase;wait 1;show");
+        Assert.StartsWith("Enemies defeated: 14 / 20 | Scores: 4,", Player.Shown(output, "Canvas/StateSuccess/Stats"));
+        Assert.Equal("NEW HI SCORE", Player.Shown(output, "Canvas/StateSuccess/HiScore/Text"));
+        Assert.Equal("START STAGE 2", Player.Shown(output, "Canvas/StartStage/Text"));
+        GameMemory save = player.Save();
+        Assert.Equal("B", save.getMission(0).rating);
+        Assert.True(save.getMission(0).hiScores > 4000);
+        Assert.Equal(1, save.currentMission);
+    }
+
+    [Fact]
+    public void ALostStageTakesBackTheXpOfTheRun()
+    {
+        Player player = Saved(s => { s.armor = 1; s.xp = 50; });
+        string output = player.Play(START + "wait 4;send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 4.5;send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 2.5;show;"
+            + "click Canvas/StateFail/ReturnToBase;wait 1;show");
+        Assert.Equal("BASE", Player.Shown(output, "Canvas/StateFail/ReturnToBase/Text"));
+        Assert.Contains("scene Assets/_Scenes/Base.unity", output);
+        GameMemory save = player.Save();
+        Assert.Equal(50, save.xp);
+        Assert.Equal(string.Empty, save.getMission(0).rating);
+    }
+
+    [Fact]
+    public void PauseHoldsTheGameAndExitReturnsToTheHangar()
+    {
+        string output = new Player().Play(START + "click Canvas/Pause;wait 3;show;click Canvas/Pause;wait 3;show;click Canvas/TopPanel/ExitStage;wait 1;show");
+        string[] shows = output.Split("scene");
+        Assert.Equal("RESUME", Player.Shown(shows[1], "Canvas/Pause/Text"));
+        Assert.Equal("", Player.Shown(shows[1], "Canvas/TopPanel/StageProgressText"));
+        Assert.Equal("PAUSE", Player.Shown(shows[2], "Canvas/Pause/Text"));
+        Assert.Equal("1 / 20 WAVES", Player.Shown(shows[2], "Canvas/TopPanel/StageProgressText"));
+        Assert.Contains("scene Assets/_Scenes/Base.unity", output);
+    }
+}

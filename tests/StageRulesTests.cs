@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StageRulesTests : InProcess
+{
+    [Fact]
+    public void EnoughXpRaisesTheLevelAsManyTimesAsItCoversAndShowsTheBadge()
+    {
+        Stage(0);
+        Memory.GAME_MEMORY.xp = 550;
+        hero.reflectXP();
+        Assert.Equal(3, Memory.GAME_MEMORY.level);
+        Assert.Equal(50, Memory.GAME_MEMORY.xp);
+        Assert.Equal(Memory.GAME_MEMORY.levelPercent, stage.heroShipLevelUI.localScale.x);
+        Assert.Equal("3", GameObject.Find("LevelBadge(Clone)").transform.Find("3(Clone)").GetComponent<TextMesh>().text);
+        GameMemory saved = new GameMemory();
+        saved.loadData();
+        Assert.Equal(3, saved.level);
+    }
+
+    [Fact]
+    public void ClearingAWaveGivesTheBonus()
+    {
+        Stage(0);
+        Wait(4f);
+        Wave wave = stage.squadLink.currentWave;
+        Assert.True(wave.waveDeployed);
+        int before = stage.scores, worth = 0;
+        foreach (GameObject unit in new List<GameObject>(wave.Units))
+        {
+            worth += unit.GetComponent<Ship>().scoresWorth;
+            unit.GetComponent<Ship>().Armor = 0;
+        }
+        Assert.Equal(before + worth + 200, stage.scores);
+    }
+
+    [Fact]
+    public void CollectiblesRestoreArmorBoomTheWaveOrGiveXp()
+    {
+        Stage(0);
+        Wait(4f);
+        hero.Armor = 1;
+        Wait(0.5f);
+        int scores = stage.scores;
+        Put(GameGraphics.COLLECTIBLE_RESTORE, hero.transform.position).GetComponent<Collectible>().type = Collectible.COL_RESTORE;
+        Wait(0.1f);
+        Assert.Equal(hero.shipLoadout.HP, hero.armor);
+        Assert.Equal(scores + 100, stage.scores);
+
+        Ship unit = stage.squadLink.currentWave.Units[0].GetComponent<Ship>();
+        int armor = unit.armor;
+        Put(GameGraphics.COLLECTIBLE_BOOM, hero.transform.position).GetComponent<Collectible>().type = Collectible.COL_BOOM;
+        Wait(0.1f);
+        Assert.True(unit == null || unit.armor <= armor - 2);
+
+        int xp = Memory.GAME_MEMORY.xp;
+        scores = stage.scores;
+        Put(GameGraphics.COLLECTIBLE_XP, hero.transform.position).GetComponent<Collectible>().type = Collectible.COL_XP;
+        Wait(0.1f);
+        Assert.Equal(xp + 5, Memory.GAME_MEMORY.xp);
+        Assert.True(stage.scores >= scores + 50);
+    }
+
+    [Fact]
+    public void TheHeroShipStaysWithinItsLimits()
+    {
+        Stage(0);
+        Rigidbody rb = hero.GetComponent<Rigidbody>();
+        rb.velocity = new Vector3(1000f, 0f, 1000f);
+        Wait(0.1f);
+        rb.velocity = Vector3.zero;
+        Wait(0.02f);
+        Assert.True(Vector3.Distance(new Vector3(4.2f, 0f, HeroShip.zMax), hero.transform.position) < 0.01f);
+        rb.velocity = new Vector3(-1000f, 0f, -1000f);
+        Wait(0.1f);
+        rb.velocity = Vector3.zero;
+        Wait(0.02f);
+        Assert.True(Vector3.Distance(new Vector3(-4.2f, 0f, -3.3f), hero.transform.position) < 0.01f);
+    }
+
+    [Fact]
+    public void AWonStageKeepsTheBetterRatingAndHiScore()
+    {
+        Stage(0);
+        Wait(2.1f);
+        MissionData mission = Memory.GAME_MEMORY.getMission(0);
+        mission.rating = "A";
+        stage.squadLink.sb.totalUnits = 100;
+        stage.squadLink.sb.defeatedUnits = 65;
+        stage.scores = 500;
+        stage.stateSuccess(0f);
+        StandIn.Frame();
+        Assert.Equal("A", mission.rating);
+        Assert.Equal(500, mission.hiScores);
+        Assert.True(GameGraphics.STATE_SUCCESS.GetComponent<StageStats>().isHiScore);
+        Assert.Equal(1, Memory.GAME_MEMORY.currentMission);
+
+        Stage(0);
+        Wait(2.1f);
+        mission = Memory.GAME_MEMORY.getMission(0);
+        mission.rating = "C";
+        mission.hiScores = 900;
+        stage.squadLink.sb.totalUnits = 10;
+        stage.squadLink.sb.defeatedUnits = 10;
+        stage.scores = 500;
+        stage.stateSuccess(0f);
+        StandIn.Frame();
+        Assert.Equal("S", mission.rating);
+        Assert.Equal(900, mission.hiScores);
+        Assert.False(GameGraphics.STATE_SUCCESS.GetComponent<StageStats>().isHiScore);
+    }
+}
