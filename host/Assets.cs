@@ -124,7 +124,6 @@ public static class Assets
             FighterV v = g.Get<FighterV>();
             v.AddonPoints = plates;
             v.speed = 1f;
-            v.WeaponPoints = Children(g, "WeaponLeft", "WeaponRight");
             return g;
         });
     }

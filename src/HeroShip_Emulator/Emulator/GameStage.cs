@@ -60,6 +60,8 @@ public class GameStage : MonoBehaviour {
 			resurrectionUI.active = value;
 			fade.fadeDirection = "out";
 			if (value) {
+				squadLink.commandSquadPause (false, false);
+				GameGraphics.TERRAIN.stopTerrain (true);
 				heroShipComponent.GetComponent<BoxCollider> ().enabled = true;
 				psToAvoid = Instantiate (GameGraphics.PS_TO_AVOID);
 				psToAvoidComp = psToAvoid.GetComponent<PSArray> ();
@@ -72,6 +74,8 @@ public class GameStage : MonoBehaviour {
 					psToAvoidComp.hideShip ();
 				}
 			} else {
+				squadLink.commandSquadPause (true);
+				GameGraphics.TERRAIN.startTerrain (true);
 				heroShipComponent.GetComponent<BoxCollider> ().enabled = false;
 				heroShipComponent.briefImmunity (2f);
 				if (!heroShipComponent.blockStartFire) {

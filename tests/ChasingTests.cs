@@ -1,0 +1,93 @@
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class ResurrectionTests
+{
+    const string REPAIR = "click Canvas/StartStage;wait 1.5;wait 1.7;send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 0.3;";
+
+    static Player Saved(System.Action<GameMemory> change)
+    {
+        Player player = new Player();
+        GameMemory save = player.Save();
+        save.version = "1.1.2a Beta";
+        change(save);
+        save.saveData();
+        return player;
+    }
+
+    [Fact]
+    public void SurvivingTheRepairRestoresArmorAndBringsTheWaveAndGroundBack()
+    {
+        Player player = Saved(s => s.armor = 1);
+        string output = player.Play(REPAIR + "show;show PSArray(Clone);show Terrain;show FighterI(Clone);show Canvas/ProgressBar(Clone);wait 3;show FighterI(Clone);"
+            + "wait 6.5;show;show Terrain;show PSArray(Clone);wait 2;show FighterI(Clone)");
+        string[] shows = output.Split("scene");
+        Assert.Equal("0", Player.Shown(shows[1], "Canvas/TopPanel/Armor/Value"));
+        Assert.Contains("PSArray(Clone) position", output);
+        Assert.Contains("Canvas/ProgressBar(Clone) position (540.00, -250.00, 0.00) active True", output);
+        Vector3[] terrain = Player.Positions(output, "Terrain"), enemy = Player.Positions(output, "FighterI(Clone)");
+        Assert.Contains("Terrain position (" + terrain[0].x.ToString("0.00") + ", 0.00, " + terrain[0].z.ToString("0.00") + ") active False", output);
+        Assert.Equal(enemy[0], enemy[1]);
+        Assert.Equal("1", Player.Shown(shows[2], "Canvas/TopPanel/Armor/Value"));
+        Assert.True(int.Parse(Player.Shown(shows[2], "Canvas/TopPanel/Scores")) >= 100);
+        Assert.Contains("active True", output.Substring(output.LastIndexOf("Terrain position")));
+        Assert.Contains("no object PSArray(Clone)", output);
+        Assert.NotEqual(enemy[1], enemy[2]);
+        Assert.True(player.Save().xp >= 20);
+    }
+
+    [Fact]
+    public void TheRedParticlesAtTheirLimitLoseTheStage()
+    {
+        StringBuilder hits = new StringBuilder();
+        for (int i = 0; i < 10; i++) hits.Append("send PSArray(Clone)/PS1 OnParticleCollision HeroShip(Clone);");
+        string output = Saved(s => s.armor = 1).Play(REPAIR + hits + "wait 2.5;show");
+        Assert.Equal("BASE", Player.Shown(output, "Canvas/StateFail/ReturnToBase/Text"));
+        Assert.Null(Player.Shown(output, "Canvas/StateSuccess/ReturnToBase/Text"));
+    }
+}
+
+public class ChasingTests
+{
+    [Fact]
+    public void TheLastEnemyFleesThroughTheSpeedLanesAndTheBossEndsTheSecondStage()
+    {
+        Player player = new Player();
+        GameMemory save = player.Save();
+        save.version = "1.1.2a Beta";
+        save.armor = 60;
+        save.currentMission = 1;
+        save.saveData();
+        StringBuilder play = new StringBuilder("click Canvas/StartStage;wait 1.5;wait 170;");
+        for (int i = 0; i < 30; i++) play.Append("wait 2;show;show FighterV(Clone);show PlateI(Clone);");
+        string output = player.Play(play.ToString());
+        Assert.Contains("GetHimTypography(Clone): GET HIM!", output);
+        Assert.Contains("Canvas/LanesCounter: 1 / 7", output);
+        Assert.Contains("FighterV(Clone) position (0.00, 0.00,", output);
+        Assert.Contains("PlateI(Clone) position", output);
+        Assert.Contains("Canvas/StateSuccess/Stats: Enemies defeated: 26 / 41", output);
+        Assert.Contains("no object FighterV(Clone)", output.Substring(output.IndexOf("FighterV(Clone) position")));
+        save = player.Save();
+        Assert.Equal(2, save.currentMission);
+        Assert.NotEqual(string.Empty, save.getMission(1).rating);
+    }
+}
+
+public class LanesTests : InProcess
+{
+    [Fact]
+    public void TheLanesAreCountedDownAndSeventyPercentMustBeCharged()
+    {
+        Stage(0);
+        ChasingWave chasing = stage.GetComponent<ChasingWave>();
+        chasing.generateLanes(10, 46f);
+        GameObject[] lanes = System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "SpeedLane(Clone)");
+        Assert.Equal(10, lanes.Length);
+        Assert.Equal(7, chasing.countToPass);
+        Assert.Equal("0 / 7", stage.lanesCounter.text);
+        Assert.Equal("10", lanes[0].transform.GetChild(0).GetComponent<TextMesh>().text);
+        Assert.Equal("1", lanes[9].transform.GetChild(0).GetComponent<TextMesh>().text);
+        Assert.Equal(0.02f, hero.maneuverability);
+    }
+}
