@@ -34,6 +34,7 @@ public static class Assets
         Weapon("Turret", Shell<Pulse>("TurretShell", 0.3f, true), false);
 
         Ships();
+        Cruiser();
         Effects();
         Interface();
         Terrain();
@@ -126,6 +127,101 @@ public static class Assets
             v.speed = 1f;
             return g;
         });
+    }
+
+    static void Cruiser()
+    {
+        StandIn.Prefab(global::Ship.CRUISER_MODULE, () =>
+        {
+            GameObject g = Go("CruiserModule", (Transform)null, typeof(CruiserModule)).Renders("Hull").Box(new Vector3(10.1f, 1.1f, 1f));
+            g.GetComponent<BoxCollider>().center = new Vector3(0f, 2.25f, 8f);
+            foreach (string shield in new[] { "CruiserBeamShield1", "CruiserBeamShield2" })
+                Go(shield, g).At(0f, 3.2f, -1f).With<MoveTo>(m => m.target = new Vector3(0f, 0f, -1f));
+            Go("Roof", g, typeof(AlphaBatchMat)).Renders("Roof", "Glass");
+            Go("DoorL", g).At(-4f, 1.4f, 0f).With<MoveTo>(m => m.target = new Vector3(-5f, 1.4f, 0f));
+            Go("DoorR", g).At(-4f, 1.4f, 0.5f).With<MoveTo>(m => m.target = new Vector3(-3f, 1.4f, 0.5f));
+            Go("CruiserFront", g, typeof(AlphaBatchMat)).Renders("Hull").Off();
+            Go("CruiserBack", g, typeof(AlphaBatchMat)).Renders("Hull").Off();
+            for (int i = 1; i <= 2; i++)
+            {
+                GameObject beam = Go("Beam" + i, g, typeof(Ship)).At(-4f + i, 3.2f, -2f).Box(new Vector3(1.2f, 1f, 1.2f));
+                beam.With<Ship>(s => { s.immune = true; s.scoresWorth = 100; s.WeaponPoints = Children(beam, "WeaponPoint"); });
+            }
+            Go(CruiserModule.BEAM_DEF_TAG, g, typeof(BeamDefence)).Tagged(CruiserModule.BEAM_DEF_TAG).At(-1f, 1.4f, -3f).Box(new Vector3(1f, 2f, 1f));
+            Go("BeamDefence2", g, typeof(BeamDefence)).Tagged(CruiserModule.BEAM_DEF_TAG).At(1f, 1.4f, -3f).Box(new Vector3(1f, 2f, 1f));
+            Go("LandingPos", g).At(2f, 3.2f, 0f);
+            Go("GarrettPoint", g).At(4f, 1.4f, 2f);
+            CruiserModule module = g.Get<CruiserModule>();
+            module.armorUIenabled = false;
+            module.immune = true;
+            module.AddonPoints = new Transform[9];
+            for (int i = 0; i < 9; i++) module.AddonPoints[i] = Go("AddonPoint" + i, g).At(-3.1667f + i / 6f, 3.2f, 0f).transform;
+            return g;
+        });
+
+        StandIn.Prefab("Prefabs/Triggers/Direction", () =>
+        {
+            GameObject g = Go("Direction", (Transform)null, typeof(Direction)).Tagged("Direction").Renders("Arrow", "Glow").Box(new Vector3(1.5f, 3f, 1.5f));
+            GameObject middle = Go("Middle", g, typeof(SeModel)).Off();
+            ParticleSystem burst = Go("Burst", middle, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+            middle.Get<SeModel>().Members = new[] { new SeModel.Member { particles = burst } };
+            for (int i = 1; i <= 2; i++)
+            {
+                GameObject sub = Go("Sub" + i, g).At(i == 1 ? -3f : 3f, 0f, 2f).Off();
+                Go("PS", sub, typeof(ParticleSystem));
+                Go("Light", sub, typeof(Light));
+            }
+            return g;
+        });
+        StandIn.Prefab("Prefabs/Triggers/DirectionAddon", () =>
+        {
+            GameObject g = Go("DirectionAddon", (Transform)null);
+            for (int i = 0; i < 20; i++)
+            {
+                GameObject addon = Go("Addon" + i, g).At(-2f + (i % 5), 0f, i / 5 - 2f);
+                Go("PS", addon, typeof(ParticleSystem));
+                Go("Light", addon, typeof(Light));
+            }
+            return g;
+        });
+
+        StandIn.Prefab(global::Ship.BOT, () =>
+        {
+            GameObject g = Go("DefenderBot", (Transform)null, typeof(DefenceBot)).Tagged(global::Ship.ENEMY_TAG).Box(new Vector3(0.8f, 1.5f, 0.8f), false);
+            g.With<Rigidbody>(r => r.drag = 5f);
+            Go("Body", g, typeof(Animator), typeof(DefenceBotAnimationEvents));
+            return g;
+        });
+        StandIn.Prefab(global::Ship.BOT_BROKEN, () =>
+        {
+            GameObject g = Go("DefenceBotBroken", (Transform)null);
+            foreach (string part in new[] { "Head", "Body", "Legs" }) Go(part, g, typeof(Rigidbody));
+            return g;
+        });
+        StandIn.Prefab(global::Ship.REWARD_BOT, () => Go("RewardBot", (Transform)null).Renders("Reward"));
+
+        StandIn.Prefab("Prefabs/Characters/Garrett", () =>
+        {
+            GameObject g = Go("Garrett", (Transform)null, typeof(Animator), typeof(Garrett)).Tagged("Garrett").Box(new Vector3(0.6f, 1.8f, 0.6f)).Body(true);
+            g.GetComponent<BoxCollider>().center = new Vector3(0f, -0.13f, 0f);
+            Go("ExplosionLight", g, typeof(Light), typeof(ExplosionLight)).With<ExplosionLight>(e => e.isDestroy = false);
+            Go("ArmLeft", g).Tagged("GLA");
+            Go("ArmRight", g).Tagged("GRA");
+            Pistol(g, "PistolLeft", "GLP", -0.2f);
+            Pistol(g, "PistolRight", "GRP", 0.2f);
+            Go("FootRight", g).Tagged(global::Garrett.GARRETT_RIGHT_FOOT).At(0.15f, -0.8f, 0.3f).Box(new Vector3(0.3f, 0.3f, 0.3f), false);
+            return g;
+        });
+    }
+
+    static void Pistol(GameObject garrett, string name, string tag, float x)
+    {
+        GameObject p = Go(name, garrett, typeof(Pistol)).Tagged(tag).At(x, 0.5f, 0.3f);
+        GameObject shell = Go("Shell", p, typeof(LineRenderer)).Tagged(global::Garrett.RIGID_DAMAGE).Box(Vector3.one, false);
+        shell.GetComponent<BoxCollider>().center = new Vector3(0f, 0f, 0.5f);
+        shell.GetComponent<BoxCollider>().enabled = false;
+        shell.GetComponent<LineRenderer>().enabled = false;
+        Go("Feedback", p).Renders("Feedback").Get<ShowAndFade>();
     }
 
     static void Effects()

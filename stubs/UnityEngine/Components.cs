@@ -235,12 +235,17 @@ namespace UnityEngine
 
         internal virtual void box(out Vector3 min, out Vector3 max) { Box(Vector3.zero, Vector3.one, out min, out max); }
 
+        // The world-aligned box around the collider's box, turned and scaled with its transform.
         protected void Box(Vector3 center, Vector3 size, out Vector3 min, out Vector3 max)
         {
-            Vector3 c = transform.TransformPoint(center), s = Vector3.Scale(size, transform.lossyScale);
-            Vector3 h = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)) * 0.5f;
-            min = c - h;
-            max = c + h;
+            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            max = -min;
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 p = transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1)));
+                min = new Vector3(System.Math.Min(min.x, p.x), System.Math.Min(min.y, p.y), System.Math.Min(min.z, p.z));
+                max = new Vector3(System.Math.Max(max.x, p.x), System.Math.Max(max.y, p.y), System.Math.Max(max.z, p.z));
+            }
         }
     }
 

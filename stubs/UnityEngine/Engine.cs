@@ -101,7 +101,8 @@ namespace UnityEngine
                 {
                     Collider b = colliders[j];
                     if (a.gameObject == b.gameObject) continue;
-                    if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if (ra == null && rb == null || ra == rb) continue;
                     if (ignored.Contains((a, b))) continue;
                     b.box(out Vector3 bmin, out Vector3 bmax);
                     if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;

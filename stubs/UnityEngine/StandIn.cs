@@ -309,26 +309,34 @@ namespace UnityEngine
         {
             EventSystems.PointerEventData e = new EventSystems.PointerEventData();
             foreach (Component c in g.components.ToArray())
-                if (c is EventSystems.IPointerDownHandler h && IsLive(c)) h.OnPointerDown(e);
+                if (c is EventSystems.IPointerDownHandler h && IsLive(c)) Guard(() => h.OnPointerDown(e));
         }
 
         public static void PointerUp(GameObject g)
         {
             EventSystems.PointerEventData e = new EventSystems.PointerEventData();
             foreach (Component c in g.components.ToArray())
-                if (c is EventSystems.IPointerUpHandler h && IsLive(c)) h.OnPointerUp(e);
+                if (c is EventSystems.IPointerUpHandler h && IsLive(c)) Guard(() => h.OnPointerUp(e));
         }
 
-        static bool IsLive(Component c) { return !c.destroyed && (!(c is Behaviour b) || b.enabled); }
+        static bool IsLive(Component c) { return !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled); }
+
+        static void Guard(Action a)
+        {
+            try { a(); }
+            catch (Exception e) { LogException(e); }
+        }
 
         public static void Press(GameObject g)
         {
+            if (!g.activeInHierarchy) return;
             if (g.GetComponent<UI.Button>() != null || HasHandler(g)) PointerDown(g);
             else g.SendMessage("OnMouseDown");
         }
 
         public static void Release(GameObject g)
         {
+            if (!g.activeInHierarchy) return;
             if (g.GetComponent<UI.Button>() != null || HasHandler(g)) PointerUp(g);
             else g.SendMessage("OnMouseUp");
         }
@@ -337,18 +345,19 @@ namespace UnityEngine
 
         public static void Click(GameObject g)
         {
+            if (!g.activeInHierarchy) return;
             EventSystems.EventSystem.selected = g;
             UI.Button b = g.GetComponent<UI.Button>();
             if (b == null && !HasHandler(g)) { g.SendMessage("OnMouseDown"); g.SendMessage("OnMouseUp"); return; }
             PointerDown(g);
             PointerUp(g);
-            if (b != null && b.enabled && g.activeInHierarchy) b.onClick.Invoke();
+            if (b != null && b.enabled && g.activeInHierarchy) Guard(b.onClick.Invoke);
         }
 
         public static void Drag(GameObject g, float x, float y)
         {
             Input.mousePosition = new Vector3(x, y, 0);
-            g.SendMessage("OnMouseDrag");
+            if (g.activeInHierarchy) g.SendMessage("OnMouseDrag");
         }
 
         // ---- Instantiate ----
