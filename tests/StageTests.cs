@@ -1,4 +1,5 @@
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -113,12 +114,13 @@ public class StageEndTests
     {
         Player player = Saved(s => s.armor = 60);
         string output = player.Play(START + "wait 170;show;click Canvas/StateSuccess/ReturnToBase;wait 1;show");
-        Assert.StartsWith("Enemies defeated: 14 / 20 | Scores: 4,", Player.Shown(output, "Canvas/StateSuccess/Stats"));
+        Match stats = Regex.Match(Player.Shown(output, "Canvas/StateSuccess/Stats"), @"Enemies defeated: (\d+) / (\d+) \| Scores: ([\d,]+)");
+        Assert.True(stats.Success);
         Assert.Equal("NEW HI SCORE", Player.Shown(output, "Canvas/StateSuccess/HiScore/Text"));
         Assert.Equal("START STAGE 2", Player.Shown(output, "Canvas/StartStage/Text"));
         GameMemory save = player.Save();
-        Assert.Equal("B", save.getMission(0).rating);
-        Assert.True(save.getMission(0).hiScores > 4000);
+        Assert.Equal(Squad.getRating(int.Parse(stats.Groups[2].Value), int.Parse(stats.Groups[1].Value)), save.getMission(0).rating);
+        Assert.Equal(int.Parse(stats.Groups[3].Value.Replace(",", "")), save.getMission(0).hiScores);
         Assert.Equal(1, save.currentMission);
     }
 

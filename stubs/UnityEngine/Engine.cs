@@ -93,18 +93,26 @@ namespace UnityEngine
 
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> pairs = new List<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Count; i++)
+            int n = colliders.Count;
+            Vector3[] mins = new Vector3[n], maxs = new Vector3[n];
+            Rigidbody[] bodies = new Rigidbody[n];
+            for (int i = 0; i < n; i++)
+            {
+                colliders[i].box(out mins[i], out maxs[i]);
+                bodies[i] = colliders[i].attachedRigidbody;
+            }
+            for (int i = 0; i < n; i++)
             {
                 Collider a = colliders[i];
-                a.box(out Vector3 amin, out Vector3 amax);
-                for (int j = i + 1; j < colliders.Count; j++)
+                Vector3 amin = mins[i], amax = maxs[i];
+                for (int j = i + 1; j < n; j++)
                 {
                     Collider b = colliders[j];
+                    Vector3 bmin = mins[j], bmax = maxs[j];
+                    if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
                     if (a.gameObject == b.gameObject) continue;
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (ra == null && rb == null || ra == rb) continue;
+                    if (ReferenceEquals(bodies[i], null) && ReferenceEquals(bodies[j], null) || ReferenceEquals(bodies[i], bodies[j])) continue;
                     if (ignored.Contains((a, b))) continue;
-                    b.box(out Vector3 bmin, out Vector3 bmax);
                     if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
                     now.Add((a, b));
                     pairs.Add((a, b));

@@ -1,0 +1,75 @@
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class CruiserTests
+{
+    [Fact]
+    public void GarrettRunsTheCruiserThroughItsDefenceBotsToTheCruiserSuccess()
+    {
+        Player player = new Player();
+        GameMemory save = player.Save();
+        save.version = "1.1.2a Beta";
+        save.armor = 300;
+        save.currentMission = 3;
+        save.saveData();
+        StringBuilder play = new StringBuilder("click Canvas/StartStage;wait 1.5;wait 58;press HeroShip(Clone);drag HeroShip(Clone) 370 515;wait 20;show Canvas/GarrettFire;show Garrett(Clone);");
+        for (int i = 0; i < 60; i++)
+            play.Append("press Canvas/GarrettFire;wait 0.3;send Garrett(Clone) fireLeft;send Garrett(Clone) fireRight;release Canvas/GarrettFire;wait 0.6;");
+        play.Append("show;show Canvas/StateSuccess/hero");
+        string output = player.Play(play.ToString());
+        Assert.Contains("Canvas/GarrettFire position", output);
+        Assert.Contains("active True", output.Substring(output.IndexOf("Canvas/GarrettFire position")));
+        Assert.Contains("Garrett(Clone) position", output);
+        Assert.Equal("BASE", Player.Shown(output, "Canvas/StateSuccess/ReturnToBase/Text"));
+        Assert.Contains("Canvas/StateSuccess/hero position (0.00, 0.00, 0.00) active False", output);
+        Assert.Equal(4, player.Save().currentMission);
+    }
+}
+
+public class CruiserRulesTests : InProcess
+{
+    CruiserWave Cruiser()
+    {
+        Stage(3);
+        Wait(5.5f);
+        return stage.GetComponent<CruiserWave>();
+    }
+
+    [Fact]
+    public void AModulesShieldsDropOnlyWhenAllItsTurretsAreDown()
+    {
+        CruiserModule module = Cruiser().Units[0].GetComponent<CruiserModule>();
+        Ship[] turrets = {
+            module.Addons[CruiserModule.SIDES].AddonGroup[0].component,
+            module.Addons[CruiserModule.SIDES].AddonGroup[1].component,
+            module.Addons[CruiserModule.CENTER].AddonGroup[0].component };
+        turrets[0].Armor = 0;
+        turrets[1].Armor = 0;
+        Assert.True(module.beam1.immune && module.beam2.immune);
+        Assert.False(module.shield1.AllowAnimation);
+        turrets[2].Armor = 0;
+        Assert.False(module.beam1.immune || module.beam2.immune);
+        Assert.True(module.shield1.AllowAnimation && module.shield2.AllowAnimation);
+    }
+
+    [Fact]
+    public void ABotReachingGarrettIsKickedWhileResurrectionsLastThenDefeatsHim()
+    {
+        CruiserWave wave = Cruiser();
+        Object.Destroy(wave.lastBlock.beam1.gameObject);
+        Object.Destroy(wave.lastBlock.beam2.gameObject);
+        Wait(1.5f);
+        Garrett garrett = stage.GarrettComponent;
+        Collider bot = garrett.WaveConnect.Units[0].GetComponent<Collider>();
+        hero.resurrections = 1;
+        garrett.SendMessage("OnTriggerEnter", bot);
+        Assert.True(garrett.Kick);
+        Assert.False(garrett.Defeat);
+        Assert.Equal(0, hero.resurrections);
+        garrett.SendMessage("OnTriggerEnter", bot);
+        Assert.True(garrett.Defeat);
+        Wait(2.1f);
+        Assert.True(GameGraphics.STATE_FAIL.activeSelf);
+    }
+}
