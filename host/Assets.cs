@@ -82,18 +82,9 @@ public static class Assets
     {
         StandIn.Prefab(global::Ship.HERO_SHIP, () =>
         {
-            GameObject h = Go("HeroShip", (Transform)null, typeof(HeroShip)).Tagged(HeroShip.TAG);
+            GameObject h = Hero();
             h.With<Rigidbody>(r => r.drag = 10f).Get<MeshCollider>();
             h.Box(new Vector3(1.2f, 1f, 1.2f), false).GetComponent<BoxCollider>().enabled = false;
-            Go("Body", h).Renders("BodyHull", "BodyStroke");
-            Go("Engine", h).Renders("EngineHull", "EngineStroke");
-            Go("PSEnginesLeft", h, typeof(ParticleSystem));
-            Go("PSEnginesRight", h, typeof(ParticleSystem));
-            Go("fieldFx", h).Off();
-            Transform[] points = Children(h, "WeaponCenter", "WeaponLeft", "WeaponRight");
-            points[1].localPosition = new Vector3(-0.5f, 0, 0);
-            points[2].localPosition = new Vector3(0.5f, 0, 0);
-            h.Get<HeroShip>().WeaponPoints = points;
             return h;
         });
 
@@ -222,6 +213,22 @@ public static class Assets
         shell.GetComponent<BoxCollider>().enabled = false;
         shell.GetComponent<LineRenderer>().enabled = false;
         Go("Feedback", p).Renders("Feedback").Get<ShowAndFade>();
+    }
+
+    // The hero ship's parts as HeroShip looks them up: Body and Engine with two materials each, engines, field, three weapon points.
+    public static GameObject Hero()
+    {
+        GameObject h = Go("HeroShip", (Transform)null, typeof(HeroShip)).Tagged(HeroShip.TAG);
+        Go("Body", h).Renders("BodyHull", "BodyStroke");
+        Go("Engine", h).Renders("EngineHull", "EngineStroke");
+        Go("PSEnginesLeft", h, typeof(ParticleSystem));
+        Go("PSEnginesRight", h, typeof(ParticleSystem));
+        Go("fieldFx", h).Off();
+        Transform[] points = Children(h, "WeaponCenter", "WeaponLeft", "WeaponRight");
+        points[1].localPosition = new Vector3(-0.5f, 0, 0);
+        points[2].localPosition = new Vector3(0.5f, 0, 0);
+        h.Get<HeroShip>().WeaponPoints = points;
+        return h;
     }
 
     static void Effects()

@@ -48,19 +48,12 @@ public static class Scenes
     {
         GameObject canvas = Common(GameGraphics.BASE_CAMERA_DEFAULT_POS, GameGraphics.BASE_CAMERA_DEFAULT_ROT, typeof(StageCamera));
 
-        GameObject hero = Go("HeroShip", (Transform)null, typeof(HeroShip)).Tagged(HeroShip.TAG);
-        Go("Body", hero).Renders("BodyHull", "BodyStroke");
-        Go("Engine", hero).Renders("EngineHull", "EngineStroke");
-        Go("PSEnginesLeft", hero, typeof(ParticleSystem));
-        Go("PSEnginesRight", hero, typeof(ParticleSystem));
+        GameObject hero = Assets.Hero();
         Go("LegRight", hero, typeof(Animator));
         Go("LegLeft", hero, typeof(Animator));
         Go("LegCenter", hero, typeof(Animator));
-        Go("fieldFx", hero).Off();
-        Transform[] points = Children(hero, "WeaponCenter", "WeaponLeft", "WeaponRight");
-        points[1].localPosition = new Vector3(-0.5f, 0, 0);
-        points[2].localPosition = new Vector3(0.5f, 0, 0);
-        hero.With<HeroShip>(h => { h.WeaponPoints = points; h.armorUIenabled = false; h.groundObject = true; });
+        hero.With<HeroShip>(h => { h.armorUIenabled = false; h.groundObject = true; });
+        Transform[] points = hero.GetComponent<HeroShip>().WeaponPoints;
 
         Go("DustBelow", (Transform)null, typeof(ParticleSystem));
         Go("PointsAvailable", (Transform)null, typeof(TextMesh));

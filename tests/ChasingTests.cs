@@ -6,20 +6,10 @@ public class ResurrectionTests
 {
     const string REPAIR = "click Canvas/StartStage;wait 1.5;wait 1.7;send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 0.3;";
 
-    static Player Saved(System.Action<GameMemory> change)
-    {
-        Player player = new Player();
-        GameMemory save = player.Save();
-        save.version = "1.1.2a Beta";
-        change(save);
-        save.saveData();
-        return player;
-    }
-
     [Fact]
     public void SurvivingTheRepairRestoresArmorAndBringsTheWaveAndGroundBack()
     {
-        Player player = Saved(s => s.armor = 1);
+        Player player = Player.Saved(s => s.armor = 1);
         string output = player.Play(REPAIR + "show;show PSArray(Clone);show Terrain;show FighterI(Clone);show Canvas/ProgressBar(Clone);wait 3;show FighterI(Clone);"
             + "wait 6.5;show;show Terrain;show PSArray(Clone);wait 2;show FighterI(Clone)");
         string[] shows = output.Split("scene");
@@ -42,7 +32,7 @@ public class ResurrectionTests
     {
         StringBuilder hits = new StringBuilder();
         for (int i = 0; i < 10; i++) hits.Append("send PSArray(Clone)/PS1 OnParticleCollision HeroShip(Clone);");
-        string output = Saved(s => s.armor = 1).Play(REPAIR + hits + "wait 2.5;show");
+        string output = Player.Saved(s => s.armor = 1).Play(REPAIR + hits + "wait 2.5;show");
         Assert.Equal("BASE", Player.Shown(output, "Canvas/StateFail/ReturnToBase/Text"));
         Assert.Null(Player.Shown(output, "Canvas/StateSuccess/ReturnToBase/Text"));
     }
@@ -53,12 +43,7 @@ public class ChasingTests
     [Fact]
     public void TheLastEnemyFleesThroughTheSpeedLanesAndTheBossEndsTheSecondStage()
     {
-        Player player = new Player();
-        GameMemory save = player.Save();
-        save.version = "1.1.2a Beta";
-        save.armor = 60;
-        save.currentMission = 1;
-        save.saveData();
+        Player player = Player.Saved(s => { s.armor = 60; s.currentMission = 1; });
         StringBuilder play = new StringBuilder("click Canvas/StartStage;wait 1.5;wait 110;");
         for (int i = 0; i < 40; i++) play.Append("wait 3;show;show FighterV(Clone);show PlateI(Clone);");
         string output = player.Play(play.ToString());
@@ -68,7 +53,7 @@ public class ChasingTests
         Assert.Contains("PlateI(Clone) position", output);
         Assert.Contains("Canvas/StateSuccess/Stats: Enemies defeated: ", output);
         Assert.Contains("no object FighterV(Clone)", output.Substring(output.IndexOf("FighterV(Clone) position")));
-        save = player.Save();
+        GameMemory save = player.Save();
         Assert.Equal(2, save.currentMission);
         Assert.NotEqual(string.Empty, save.getMission(1).rating);
     }

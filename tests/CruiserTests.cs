@@ -7,12 +7,7 @@ public class CruiserTests
     [Fact]
     public void GarrettRunsTheCruiserThroughItsDefenceBotsToTheCruiserSuccess()
     {
-        Player player = new Player();
-        GameMemory save = player.Save();
-        save.version = "1.1.2a Beta";
-        save.armor = 300;
-        save.currentMission = 3;
-        save.saveData();
+        Player player = Player.Saved(s => { s.armor = 300; s.currentMission = 3; });
         StringBuilder play = new StringBuilder("click Canvas/StartStage;wait 1.5;wait 58;press HeroShip(Clone);drag HeroShip(Clone) 370 515;wait 20;show Canvas/GarrettFire;show Garrett(Clone);");
         for (int i = 0; i < 60; i++)
             play.Append("press Canvas/GarrettFire;wait 0.3;send Garrett(Clone) fireLeft;send Garrett(Clone) fireRight;release Canvas/GarrettFire;wait 0.6;");
@@ -63,11 +58,11 @@ public class CruiserRulesTests : InProcess
         Garrett garrett = stage.GarrettComponent;
         Collider bot = garrett.WaveConnect.Units[0].GetComponent<Collider>();
         hero.resurrections = 1;
-        garrett.SendMessage("OnTriggerEnter", bot);
+        garrett.gameObject.SendMessage("OnTriggerEnter", bot);
         Assert.True(garrett.Kick);
         Assert.False(garrett.Defeat);
         Assert.Equal(0, hero.resurrections);
-        garrett.SendMessage("OnTriggerEnter", bot);
+        garrett.gameObject.SendMessage("OnTriggerEnter", bot);
         Assert.True(garrett.Defeat);
         Wait(2.1f);
         Assert.True(GameGraphics.STATE_FAIL.activeSelf);

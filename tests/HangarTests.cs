@@ -7,16 +7,6 @@ public class HangarTests
     const string ARMOR_PLUS = "click Canvas/ArmorValue/ArmorPlus;", ARMOR_MINUS = "click Canvas/ArmorValue/ArmorMinus;";
     const string RATE_PLUS = "click Canvas/FireRateValue/RatePlus;", RATE_MINUS = "click Canvas/FireRateValue/RateMinus;";
 
-    static Player Saved(System.Action<GameMemory> change)
-    {
-        Player player = new Player();
-        GameMemory save = player.Save();
-        save.version = "1.1.2a Beta";
-        change(save);
-        save.saveData();
-        return player;
-    }
-
     [Fact]
     public void OpeningTheHangarCreatesTheSaveAndShowsTheLoadout()
     {
@@ -39,7 +29,7 @@ public class HangarTests
     [Fact]
     public void AnOldVersionsSaveIsPurged()
     {
-        Player player = Saved(s => { s.version = "1.0"; s.armor = 9; s.currentMission = 2; });
+        Player player = Player.Saved(s => { s.version = "1.0"; s.armor = 9; s.currentMission = 2; });
         string output = player.Play("show");
         Assert.Equal("4", Player.Shown(output, ARMOR));
         Assert.Equal("START STAGE 1", Player.Shown(output, "Canvas/StartStage/Text"));
@@ -126,7 +116,7 @@ public class HangarTests
     [Fact]
     public void StartStageLaunchesTheSavedMission()
     {
-        Player player = Saved(s => s.currentMission = 2);
+        Player player = Player.Saved(s => s.currentMission = 2);
         string output = player.Play("show;click Canvas/StartStage;wait 3.5;show");
         Assert.Equal("START STAGE 3", Player.Shown(output.Split("scene")[1], "Canvas/StartStage/Text"));
         Assert.Contains("scene Assets/_Scenes/WvzStage.unity", output);

@@ -50,6 +50,17 @@ public class Player
         return v;
     }
 
+    // A player whose save of this version holds the given changes.
+    public static Player Saved(Action<GameMemory> change)
+    {
+        Player player = new Player();
+        GameMemory save = player.Save();
+        save.version = "1.1.2a Beta";
+        change(save);
+        save.saveData();
+        return player;
+    }
+
     public GameMemory Save()
     {
         StandIn.persistentDataPath = data;

@@ -8,16 +8,6 @@ public class StageTests
     const string START = "click Canvas/StartStage;wait 1.5;";
     const string PROGRESS = "Canvas/TopPanel/StageProgressText";
 
-    static Player Saved(System.Action<GameMemory> change)
-    {
-        Player player = new Player();
-        GameMemory save = player.Save();
-        save.version = "1.1.2a Beta";
-        change(save);
-        save.saveData();
-        return player;
-    }
-
     static string Every(float seconds, int times, string what)
     {
         StringBuilder sb = new StringBuilder();
@@ -28,7 +18,7 @@ public class StageTests
     [Fact]
     public void TheStageStartsArmedWithItsHudAndThrowsTheFirstWave()
     {
-        Player player = Saved(s => { s.armor = 5; s.getMission(0).hiScores = 1200; });
+        Player player = Player.Saved(s => { s.armor = 5; s.getMission(0).hiScores = 1200; });
         string output = player.Play(START + "show;wait 2.1;show;show HeroShip(Clone)/WeaponLeft/Pulse(Clone)");
         string[] shows = output.Split("scene");
         Assert.Equal("5", Player.Shown(shows[1], "Canvas/TopPanel/Armor/Value"));
@@ -41,7 +31,7 @@ public class StageTests
     [Fact]
     public void WavesOfTheFirstStageRunOutAndThrowTheNextWithQueenSquads()
     {
-        string output = Saved(s => s.armor = 60).Play(START + Every(2, 15, "show Interseptor(Clone)") + "show");
+        string output = Player.Saved(s => s.armor = 60).Play(START + Every(2, 15, "show Interseptor(Clone)") + "show");
         Assert.Contains("Interseptor(Clone) position", output);
         Assert.Equal("6 / 20 WAVES", Player.Shown(output, PROGRESS));
     }
@@ -49,7 +39,7 @@ public class StageTests
     [Fact]
     public void BlockadeWavesComeOnTheThirdStage()
     {
-        string output = Saved(s => { s.armor = 60; s.currentMission = 2; }).Play(START + Every(2, 16, "show BlockShip(Clone)") + "show");
+        string output = Player.Saved(s => { s.armor = 60; s.currentMission = 2; }).Play(START + Every(2, 16, "show BlockShip(Clone)") + "show");
         Assert.Contains("BlockShip(Clone) position", output);
         Assert.NotEqual("1 / 10 WAVES", Player.Shown(output, PROGRESS));
     }
@@ -57,7 +47,7 @@ public class StageTests
     [Fact]
     public void ShotsScoreAndALevelUpShowsTheNewLevel()
     {
-        Player player = Saved(s => s.xp = 95);
+        Player player = Player.Saved(s => s.xp = 95);
         string output = player.Play(START + Every(0.5f, 20, "show"));
         Assert.NotEqual("0", Player.Shown(output, "Canvas/TopPanel/Scores"));
         Assert.Equal("2", Player.Shown(output, "LevelBadge(Clone)/2(Clone)"));
@@ -81,7 +71,7 @@ public class StageTests
     [Fact]
     public void TheGroundScrollsRegrowsAndItsCaveTurnsTheCamera()
     {
-        string output = Saved(s => { s.armor = 60; s.currentMission = 1; }).Play(START + "show Terrain;show Terrain/TerrainGeneratorTrigger(Clone);wait 23;"
+        string output = Player.Saved(s => { s.armor = 60; s.currentMission = 1; }).Play(START + "show Terrain;show Terrain/TerrainGeneratorTrigger(Clone);wait 23;"
             + "show Terrain/TerrainGeneratorTrigger(Clone);show HeroShip(Clone);show MainCamera;show TurretShell(Clone);wait 10;show HeroShip(Clone);show MainCamera;show Terrain");
         Vector3[] terrain = Player.Positions(output, "Terrain"), trigger = Player.Positions(output, "Terrain/TerrainGeneratorTrigger(Clone)");
         Vector3[] hero = Player.Positions(output, "HeroShip(Clone)"), camera = Player.Positions(output, "MainCamera");
@@ -99,20 +89,10 @@ public class StageEndTests
 {
     const string START = "click Canvas/StartStage;wait 1.5;";
 
-    static Player Saved(System.Action<GameMemory> change)
-    {
-        Player player = new Player();
-        GameMemory save = player.Save();
-        save.version = "1.1.2a Beta";
-        change(save);
-        save.saveData();
-        return player;
-    }
-
     [Fact]
     public void AWonStageSavesItsRatingHiScoreAndNextMission()
     {
-        Player player = Saved(s => s.armor = 60);
+        Player player = Player.Saved(s => s.armor = 60);
         string output = player.Play(START + "wait 170;show;click Canvas/StateSuccess/ReturnToBase;wait 1;show");
         Match stats = Regex.Match(Player.Shown(output, "Canvas/StateSuccess/Stats"), @"Enemies defeated: (\d+) / (\d+) \| Scores: ([\d,]+)");
         Assert.True(stats.Success);
@@ -127,7 +107,7 @@ public class StageEndTests
     [Fact]
     public void ALostStageTakesBackTheXpOfTheRun()
     {
-        Player player = Saved(s => { s.armor = 1; s.xp = 50; });
+        Player player = Player.Saved(s => { s.armor = 1; s.xp = 50; });
         string output = player.Play(START + "wait 4;send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 4.5;send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 2.5;show;"
             + "click Canvas/StateFail/ReturnToBase;wait 1;show");
         Assert.Equal("BASE", Player.Shown(output, "Canvas/StateFail/ReturnToBase/Text"));

@@ -7,11 +7,7 @@ public class StarMapTests
     [Fact]
     public void TheMapShowsTheRatingsAndLaunchesAnOpenStage()
     {
-        Player player = new Player();
-        GameMemory save = player.Save();
-        save.version = "1.1.2a Beta";
-        save.setMission(0, "A");
-        save.saveData();
+        Player player = Player.Saved(s => s.setMission(0, "A"));
         string output = player.Play(OPEN + "click Canvas/Missions/Stages/Stage3;wait 2.5;show");
         Assert.Equal("Stages 1 - 5   A / / / /   FighterV", Player.Shown(output, "Canvas/SilvaInfo/BossName"));
         Assert.Equal("A", Player.Shown(output, "Canvas/Missions/Stages/Stage1/Rating"));

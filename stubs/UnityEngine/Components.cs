@@ -45,8 +45,7 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public int width, height;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Sprite : Object
@@ -73,7 +72,6 @@ namespace UnityEngine
         public Color GetColor(string property) { Color c; return property == "_Color" || !colors.TryGetValue(property, out c) ? color : c; }
         public void SetColor(string property, Color value) { if (property == "_Color") color = value; else colors[property] = value; }
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
     }
 
     public class Renderer : Component
@@ -105,7 +103,6 @@ namespace UnityEngine
             get { Instance(); return (Material[])m_Materials.Clone(); }
             set { m_Materials = (Material[])value.Clone(); instanced = true; }
         }
-        public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { material = value; } }
         public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); } }
     }
 
@@ -123,15 +120,12 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = string.Empty;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
     {
-        public bool playOnAwake = true;
-        internal bool playing;
+        bool playing;
         internal Color startColor = Color.white;
-        public int particleCount { get; private set; }
 
         public struct MainModule
         {
@@ -140,22 +134,19 @@ namespace UnityEngine
         }
 
         public MainModule main { get { return new MainModule { system = this }; } }
-        public bool isPlaying { get { return playing; } }
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
-        public void Clear() { particleCount = 0; }
+        public void Clear() { }
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public string playing { get; private set; }
-        public bool playback { get; private set; }
+        string state;
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
-        public void Play(string stateName) { playing = stateName; playback = true; }
-        public void StopPlayback() { playback = false; }
+        public void Play(string stateName) { state = stateName; }
+        public void StopPlayback() { state = null; }
     }
 
     public class AudioClip : Object
@@ -179,7 +170,6 @@ namespace UnityEngine
 
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool isPlaying { get { return playing && !destroyed && (loop || clip == null || elapsed < clip.length); } }
-        public float time { get { return elapsed; } }
 
         public void Play() { elapsed = 0f; playing = true; if (!sounding.Contains(this)) sounding.Add(this); }
         public void Stop() { playing = false; sounding.Remove(this); }
@@ -198,8 +188,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity;
-        public float mass = 1f;
         public float drag;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -209,7 +197,7 @@ namespace UnityEngine
         {
             Vector3 d = transform.position - explosionPosition;
             float falloff = explosionRadius > 0 ? Mathf.Clamp01(1f - d.magnitude / explosionRadius) : 1f;
-            velocity += d.normalized * (explosionForce * falloff / mass * Time.fixedDeltaTime);
+            velocity += d.normalized * (explosionForce * falloff * Time.fixedDeltaTime);
         }
     }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
         static float scale = 1f;
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }
     }
@@ -17,8 +16,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { StandIn.log(message == null ? "Null" : message.ToString()); }
-        public static void LogError(object message) { Log(message); }
-        public static void LogException(Exception e) { StandIn.LogException(e); }
     }
 
     public static class Application
@@ -58,7 +55,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -163,6 +159,5 @@ namespace UnityEngine.Assertions
 {
     public static class Assert
     {
-        public static void IsTrue(bool condition) { if (!condition) throw new Exception("Assertion failed"); }
     }
 }

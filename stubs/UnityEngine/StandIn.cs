@@ -214,8 +214,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => ReferenceEquals(i.target, mb) && (name == null || i.name == name));
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Exists(i => ReferenceEquals(i.target, mb) && i.name == name); }
-
         static void RunInvokes()
         {
             for (int guard = 0; guard < 100; guard++)
@@ -238,7 +236,6 @@ namespace UnityEngine
         {
             Time.deltaTime = FRAME * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += FRAME;
 
             fixedAccumulator += Time.deltaTime;
             for (int n = 0; Time.fixedDeltaTime > 0f && fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && n < 10; n++)
