@@ -79,33 +79,32 @@ public class StageRulesTests : InProcess
         Assert.True(Vector3.Distance(new Vector3(-4.2f, 0f, -3.3f), hero.transform.position) < 0.01f);
     }
 
-    [Fact]
-    public void AWonStageKeepsTheBetterRatingAndHiScore()
+    // Wins the first stage with 500 scores over a mission saved with the old rating and hi score.
+    MissionData Win(string oldRating, int oldHiScores, int totalUnits, int defeatedUnits)
     {
         Stage(0);
         Wait(2.1f);
         MissionData mission = Memory.GAME_MEMORY.getMission(0);
-        mission.rating = "A";
-        stage.squadLink.sb.totalUnits = 100;
-        stage.squadLink.sb.defeatedUnits = 65;
+        mission.rating = oldRating;
+        mission.hiScores = oldHiScores;
+        stage.squadLink.sb.totalUnits = totalUnits;
+        stage.squadLink.sb.defeatedUnits = defeatedUnits;
         stage.scores = 500;
         stage.stateSuccess(0f);
         StandIn.Frame();
+        return mission;
+    }
+
+    [Fact]
+    public void AWonStageKeepsTheBetterRatingAndHiScore()
+    {
+        MissionData mission = Win("A", 0, 100, 65);
         Assert.Equal("A", mission.rating);
         Assert.Equal(500, mission.hiScores);
         Assert.True(GameGraphics.STATE_SUCCESS.GetComponent<StageStats>().isHiScore);
         Assert.Equal(1, Memory.GAME_MEMORY.currentMission);
 
-        Stage(0);
-        Wait(2.1f);
-        mission = Memory.GAME_MEMORY.getMission(0);
-        mission.rating = "C";
-        mission.hiScores = 900;
-        stage.squadLink.sb.totalUnits = 10;
-        stage.squadLink.sb.defeatedUnits = 10;
-        stage.scores = 500;
-        stage.stateSuccess(0f);
-        StandIn.Frame();
+        mission = Win("C", 900, 10, 10);
         Assert.Equal("S", mission.rating);
         Assert.Equal(900, mission.hiScores);
         Assert.False(GameGraphics.STATE_SUCCESS.GetComponent<StageStats>().isHiScore);

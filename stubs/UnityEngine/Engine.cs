@@ -109,7 +109,6 @@ namespace UnityEngine
                     if (a.gameObject == b.gameObject) continue;
                     if (ReferenceEquals(bodies[i], null) && ReferenceEquals(bodies[j], null) || ReferenceEquals(bodies[i], bodies[j])) continue;
                     if (ignored.Contains((a, b))) continue;
-                    if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
                     now.Add((a, b));
                     pairs.Add((a, b));
                 }

@@ -13,6 +13,7 @@ namespace UnityEngine
         string objectName = string.Empty;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
+        internal Object Copy() { return (Object)MemberwiseClone(); }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -47,7 +48,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool isPrefab;
         internal bool kept;
-        [SerializeField] bool active = true;
+        [SerializeField] internal bool active = true;
         public string tag = "Untagged";
         public int layer;
 

@@ -364,7 +364,7 @@ namespace UnityEngine
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (src == null)
             {
-                Object copy = (Object)CloneAsset(original);
+                Object copy = original.Copy();
                 copy.name = original.name + "(Clone)";
                 return (T)copy;
             }
@@ -378,8 +378,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             Transform t = clone.transform;
-            roots.Remove(clone);
-            t.parentT = null;
             if (parent != null)
             {
                 t.parentT = parent;
@@ -400,7 +398,7 @@ namespace UnityEngine
             g.isPrefab = buildingPrefab;
             g.tag = src.tag;
             g.layer = src.layer;
-            if (!src.activeSelf) SetActiveRaw(g, false);
+            g.active = src.activeSelf;
             Transform st = src.transform;
             if (st is RectTransform srt)
             {
@@ -429,15 +427,6 @@ namespace UnityEngine
                 t.children.Add(cg.transform);
             }
             return g;
-        }
-
-        static readonly FieldInfo activeField = typeof(GameObject).GetField("active", BindingFlags.Instance | BindingFlags.NonPublic);
-        static void SetActiveRaw(GameObject g, bool v) { activeField.SetValue(g, v); }
-
-        static object CloneAsset(Object o)
-        {
-            MethodInfo mc = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-            return mc.Invoke(o, null);
         }
 
         // ---- serialized fields ----
