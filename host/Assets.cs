@@ -88,7 +88,7 @@ public static class Assets
             return h;
         });
 
-        Ship<FighterI>(global::Ship.FIGHTER_I, "FighterI", "WeaponPoint");
+        Ship<FighterI>(global::Ship.FIGHTER_I, "FighterI", "WeaponPoint").With<FighterI>(f => f.isInteruptable = true);
         Ship<Interseptor>(global::Ship.INTERSEPTOR, "Interseptor");
         Ship<Turret>(global::Ship.TURRET, "TurretBase", "WeaponPoint").transform.rotation = Quaternion.Euler(0, 180f, 0);
         Ship<PlateI>(global::Ship.PLATE_I, "PlateI", "WeaponPoint");

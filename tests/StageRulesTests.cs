@@ -23,9 +23,13 @@ public class StageRulesTests : InProcess
     public void ClearingAWaveGivesTheBonus()
     {
         Stage(0);
-        Wait(4f);
+        Wait(8.5f);
         Wave wave = stage.squadLink.currentWave;
         Assert.True(wave.waveDeployed);
+        Ship fighter = wave.Units.Find(u => u.GetComponent<QueenSquad>() == null).GetComponent<Ship>();
+        Put(hero.Weapons[0].shell, fighter.transform.position);
+        Wait(0.1f);
+        Assert.True(fighter.isInterupted);
         int before = stage.scores, worth = 0;
         foreach (GameObject unit in new List<GameObject>(wave.Units))
         {
