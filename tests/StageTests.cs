@@ -120,12 +120,15 @@ public class StageEndTests
     [Fact]
     public void PauseHoldsTheGameAndExitReturnsToTheHangar()
     {
-        string output = new Player().Play(START + "click Canvas/Pause;wait 3;show;click Canvas/Pause;wait 3;show;click Canvas/TopPanel/ExitStage;wait 1;show");
+        string output = new Player().Play(START + "click Canvas/Pause;wait 3;show;click Canvas/Pause;wait 3;show;click Canvas/Pause;click Canvas/TopPanel/ExitStage;wait 1;show;"
+            + START + "wait 2.5;show FighterI(Clone);wait 1;show FighterI(Clone)");
         string[] shows = output.Split("scene");
         Assert.Equal("RESUME", Player.Shown(shows[1], "Canvas/Pause/Text"));
         Assert.Equal("", Player.Shown(shows[1], "Canvas/TopPanel/StageProgressText"));
         Assert.Equal("PAUSE", Player.Shown(shows[2], "Canvas/Pause/Text"));
         Assert.Equal("1 / 20 WAVES", Player.Shown(shows[2], "Canvas/TopPanel/StageProgressText"));
         Assert.Contains("scene Assets/_Scenes/Base.unity", output);
+        Vector3[] fighter = Player.Positions(output, "FighterI(Clone)");
+        Assert.NotEqual(fighter[0], fighter[1]);
     }
 }

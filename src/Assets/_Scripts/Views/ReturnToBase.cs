@@ -15,6 +15,7 @@ public class ReturnToBase: MonoBehaviour{
         load.sprite = GameGraphics.LOADING_PIT;
 
         Time.timeScale = 1;
+        GameStage.IS_PAUSED = false;
         GameSound.Engine.Stop ();
 
         if (resetXP) {
