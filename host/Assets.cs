@@ -145,6 +145,7 @@ public static class Assets
             CruiserModule module = g.Get<CruiserModule>();
             module.armorUIenabled = false;
             module.immune = true;
+            module.armor = int.MaxValue;
             module.AddonPoints = new Transform[9];
             for (int i = 0; i < 9; i++) module.AddonPoints[i] = Go("AddonPoint" + i, g).At(-3.1667f + i / 6f, 3.2f, 0f).transform;
             return g;
@@ -200,7 +201,7 @@ public static class Assets
             Go("ArmRight", g).Tagged("GRA");
             Pistol(g, "PistolLeft", "GLP", -0.2f);
             Pistol(g, "PistolRight", "GRP", 0.2f);
-            Go("FootRight", g).Tagged(global::Garrett.GARRETT_RIGHT_FOOT).At(0.15f, -0.8f, 0.3f).Box(new Vector3(0.3f, 0.3f, 0.3f), false);
+            Go("FootRight", g).Tagged(global::Garrett.GARRETT_RIGHT_FOOT).At(0.15f, -0.8f, 0f).Box(new Vector3(0.3f, 0.3f, 0.3f), false);
             return g;
         });
     }

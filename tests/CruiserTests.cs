@@ -49,22 +49,25 @@ public class CruiserRulesTests : InProcess
     }
 
     [Fact]
-    public void ABotReachingGarrettIsKickedWhileResurrectionsLastThenDefeatsHim()
+    public void ABoomSparesTheCruiserAndBotsWalkingUpToAStandingGarrettKickThenDefeatHim()
     {
         CruiserWave wave = Cruiser();
+        Put(GameGraphics.COLLECTIBLE_BOOM, hero.transform.position).GetComponent<Collectible>().type = Collectible.COL_BOOM;
+        Wait(0.1f);
+        Assert.True(wave.lastBlock != null);
         Object.Destroy(wave.lastBlock.beam1.gameObject);
         Object.Destroy(wave.lastBlock.beam2.gameObject);
-        Wait(1.5f);
+        Wait(3.5f);
         Garrett garrett = stage.GarrettComponent;
-        Collider bot = garrett.WaveConnect.Units[0].GetComponent<Collider>();
+        garrett.Idle = true;
         hero.resurrections = 1;
-        garrett.gameObject.SendMessage("OnTriggerEnter", bot);
+        garrett.WaveConnect.Units[0].transform.position = garrett.transform.position + garrett.transform.forward * 1.5f;
+        Wait(1.5f);
         Assert.True(garrett.Kick);
         Assert.False(garrett.Defeat);
         Assert.Equal(0, hero.resurrections);
-        garrett.gameObject.SendMessage("OnTriggerEnter", bot);
+        Wait(6f);
         Assert.True(garrett.Defeat);
-        Wait(2.1f);
         Assert.True(GameGraphics.STATE_FAIL.activeSelf);
     }
 }
