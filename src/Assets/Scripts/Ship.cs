@@ -627,7 +627,7 @@ public class Ship : MonoBehaviour
 			return;
 		}
 
-		AvailableMoves = new Vector3[RawMove.Length-1];
+		AvailableMoves = new Vector3[RawMove.Length];
 		int count = 0;
 		for (int i = 0; i < RawMove.Length; i++) {
 			if(RawMove[i].x != transform.position.x){
@@ -635,7 +635,7 @@ public class Ship : MonoBehaviour
 				count ++;
 			}
 		}
-		slideValue = UnityEngine.Random.Range(0, AvailableMoves.Length);
+		slideValue = UnityEngine.Random.Range(0, count);
 
 		isSlidingAllowed = true;
 	}

@@ -13,7 +13,7 @@ public class CruiserWave : Wave, IWave
     public CruiserModule lastBlock;
     private CruiserModule module;
     private CruiserDefence cruiserDefence;
-    private List<Direction> Directions;
+    private List<Direction> Directions = new List<Direction>();
     private GameObject addons;
     private Vector3 moveSpeed;
     private float speedMod = 0.7f;
@@ -167,7 +167,7 @@ public class CruiserWave : Wave, IWave
     {
         List<GameObject> CustomUnits    = new List<GameObject>();
 
-        move                            = active;
+        move                            = active && waveDeployed;
         _module.enabled                 = active;
         _module.gameObject.SetActive(show);
         _module.resurrectionMode(show);
