@@ -4,7 +4,8 @@ using Xunit;
 
 public class ResurrectionTests
 {
-    const string REPAIR = "click Canvas/StartStage;wait 1.5;wait 1.7;send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 0.3;";
+    const string HIT = "send FighterI(Clone) OnTriggerStay HeroShip(Clone);wait 0.3;";
+    const string REPAIR = "click Canvas/StartStage;wait 1.5;wait 1.7;" + HIT;
 
     [Fact]
     public void SurvivingTheRepairRestoresArmorAndBringsTheWaveAndGroundBack()
@@ -28,6 +29,19 @@ public class ResurrectionTests
     }
 
     [Fact]
+    public void ARepairWhileTheCruiserLaunchesOrTacticalShipsSlideResumesPlay()
+    {
+        string output = Player.Saved(s => { s.armor = 1; s.currentMission = 3; }).Play("click Canvas/StartStage;wait 4;"
+            + "send CruiserModule(Clone) OnTriggerStay HeroShip(Clone);wait 0.3;show PSArray(Clone);wait 12;show;show PSArray(Clone);show CruiserModule(Clone)");
+        Assert.Contains("PSArray(Clone) position", output);
+        Assert.Contains("no object PSArray(Clone)", output);
+        Assert.Equal("1", Player.Shown(output, "Canvas/TopPanel/Armor/Value"));
+        Assert.Contains("CruiserModule(Clone) position", output);
+        output = new Player { seed = 2 }.Play("click Canvas/StartStage;wait 27;" + HIT + HIT + HIT + HIT + "show PSArray(Clone);wait 14");
+        Assert.Contains("PSArray(Clone) position", output);
+    }
+
+    [Fact]
     public void TheRedParticlesAtTheirLimitLoseTheStage()
     {
         StringBuilder hits = new StringBuilder();
@@ -44,6 +58,7 @@ public class ChasingTests
     public void TheLastEnemyFleesThroughTheSpeedLanesAndTheBossEndsTheSecondStage()
     {
         Player player = Player.Saved(s => { s.armor = 60; s.currentMission = 1; });
+        player.seed = 7;
         StringBuilder play = new StringBuilder("click Canvas/StartStage;wait 1.5;wait 110;");
         for (int i = 0; i < 40; i++) play.Append("wait 3;show;show FighterV(Clone);show PlateI(Clone);");
         string output = player.Play(play.ToString());
