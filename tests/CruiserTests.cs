@@ -52,9 +52,13 @@ public class CruiserRulesTests : InProcess
     public void ABoomSparesTheCruiserAndBotsWalkingUpToAStandingGarrettKickThenDefeatHim()
     {
         CruiserWave wave = Cruiser();
+        wave.Units[0].GetComponent<CruiserModule>().Addons[CruiserModule.SIDES].AddonGroup[0].component.Armor = 0;
+        Wait(0.5f);
+        int scores = stage.scores;
         Put(GameGraphics.COLLECTIBLE_BOOM, hero.transform.position).GetComponent<Collectible>().type = Collectible.COL_BOOM;
         Wait(0.1f);
         Assert.True(wave.lastBlock != null);
+        Assert.Equal(scores + 50, stage.scores);
         Object.Destroy(wave.lastBlock.beam1.gameObject);
         Object.Destroy(wave.lastBlock.beam2.gameObject);
         Wait(3.5f);

@@ -97,7 +97,9 @@ public class Collectible : MonoBehaviour {
 					foreach (string key in ship.Addons.Keys) {
 						AddonsGroupItem[] addonsGroup = ship.Addons [key].AddonGroup;
 						foreach(AddonsGroupItem addon in addonsGroup) {
-							addon.component.Armor--;
+							if (addon != null) {
+								addon.component.Armor--;
+							}
 						}
 					}
 				}
