@@ -59,11 +59,13 @@ public class ChasingTests
     {
         Player player = Player.Saved(s => { s.armor = 60; s.currentMission = 1; });
         player.seed = 7;
-        StringBuilder play = new StringBuilder("click Canvas/StartStage;wait 1.5;wait 110;");
+        StringBuilder play = new StringBuilder();
         for (int i = 0; i < 40; i++) play.Append("wait 3;show;show FighterV(Clone);show PlateI(Clone);");
-        string output = player.Play(play.ToString());
+        int turns = 0;
+        string output = player.Play("click Canvas/StartStage;wait 1.5;wait 110", part =>
+            ++turns < 700 ? Player.FollowLanes(part) + ";show PlateI(Clone)" + (turns % 20 == 0 ? ";show" : "") : turns == 700 ? play.ToString() : null);
         Assert.Contains("GetHimTypography(Clone): GET HIM!", output);
-        Assert.Contains("Canvas/LanesCounter: 1 / 7", output);
+        Assert.Contains("Canvas/LanesCounter: 7 / 7", output);
         Assert.Contains("FighterV(Clone) position (0.00, 0.00,", output);
         Assert.Contains("PlateI(Clone) position", output);
         Assert.Contains("Canvas/StateSuccess/Stats: Enemies defeated: ", output);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -13,7 +14,8 @@ public class Player
     public readonly string data = Path.Combine(Path.GetTempPath(), "wvz-test-" + Guid.NewGuid().ToString("N"));
     public int seed = 1;
 
-    public string Play(string commands)
+    // Plays the commands; while next is given, it is handed what the game printed since and answers the commands that follow (null: no more).
+    public string Play(string commands, Func<string, string> next = null)
     {
         Directory.CreateDirectory(data);
         ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --seed " + seed + " --data \"" + data + "\"")
@@ -24,13 +26,39 @@ public class Player
         };
         using (Process p = Process.Start(info))
         {
-            p.StandardInput.Write(commands.Replace(";", "\n") + "\n");
+            StringBuilder output = new StringBuilder();
+            for (string part = ""; next != null && commands != null; commands = next(part))
+            {
+                p.StandardInput.Write(commands.Replace(";", "\n") + "\nshow Turn\n");
+                p.StandardInput.Flush();
+                StringBuilder read = new StringBuilder();
+                for (string line = p.StandardOutput.ReadLine(); line != null && line != "no object Turn"; line = p.StandardOutput.ReadLine())
+                    read.AppendLine(line);
+                output.Append(part = read.ToString());
+            }
+            p.StandardInput.Write(commands == null ? "" : commands.Replace(";", "\n") + "\n");
             p.StandardInput.Close();
-            string output = p.StandardOutput.ReadToEnd();
+            output.Append(p.StandardOutput.ReadToEnd());
             p.WaitForExit();
-            Assert.DoesNotContain("Exception", output);
-            return output;
+            Assert.DoesNotContain("Exception", output.ToString());
+            return output.ToString();
         }
+    }
+
+    // A finger on the hero ship: each tenth of a second it drags the ship toward the speed lane ahead (the ship is slower
+    // to steer in the chase), else under the enemy.
+    public static string FollowLanes(string output)
+    {
+        Vector3[] lane = Positions(output, "SpeedLane(Clone)"), enemy = Positions(output, "FighterI(Clone)"), boss = Positions(output, "FighterV(Clone)");
+        Vector3[] hero = Positions(output, "HeroShip(Clone)"), camera = Positions(output, "MainCamera");
+        Vector3[] target = lane.Length > 0 ? lane : enemy.Length > 0 ? enemy : boss;
+        string drag = "";
+        if (target.Length > 0 && hero.Length > 0 && (lane.Length == 0 || lane[0].z > hero[0].z - 2f))
+        {
+            const float k = 1080f / 14f;
+            drag = FormattableString.Invariant($"drag HeroShip(Clone) {540f + (hero[0].x - camera[0].x + (lane.Length > 0 ? 3f : 0.4f) * (target[0].x - hero[0].x)) * k} {960f + (hero[0].z - camera[0].z) * k - 120f};");
+        }
+        return drag + "wait 0.1;show SpeedLane(Clone);show FighterI(Clone);show FighterV(Clone);show HeroShip(Clone);show MainCamera";
     }
 
     // The last value the output printed for a path (show prints "path: text").

@@ -93,7 +93,9 @@ public class StageEndTests
     public void AWonStageSavesItsRatingHiScoreAndNextMission()
     {
         Player player = Player.Saved(s => s.armor = 60);
-        string output = player.Play(START + "wait 170;show;click Canvas/StateSuccess/ReturnToBase;wait 1;show");
+        int turns = 0;
+        string output = player.Play(START + "wait 100", part =>
+            ++turns < 700 ? Player.FollowLanes(part) : turns == 700 ? "show;click Canvas/StateSuccess/ReturnToBase;wait 1;show" : null);
         Match stats = Regex.Match(Player.Shown(output, "Canvas/StateSuccess/Stats"), @"Enemies defeated: (\d+) / (\d+) \| Scores: ([\d,]+)");
         Assert.True(stats.Success);
         Assert.Equal("NEW HI SCORE", Player.Shown(output, "Canvas/StateSuccess/HiScore/Text"));

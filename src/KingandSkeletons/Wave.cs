@@ -167,10 +167,13 @@ public class Wave : MonoBehaviour
 						if (ship.Addons [slots].AddonGroup [x] != null) {
 						TargetsAddon.Add (ship.Addons [slots].AddonGroup  [x].gameObject);
 						}
-					commandWavePause (active, show, TargetsAddon);
 					}
 				}	
+				commandWavePause (active, show, TargetsAddon);
 			}
+		}
+		if (_CustomUnits != null) {
+			return;
 		}
 		if (active) {
 			if (waveDeployed) {

@@ -62,7 +62,7 @@ public class QueenSquad : MonoBehaviour
 
         if (active)
         {
-            if (currentInterseptor < Units.Count)
+            if (currentInterseptor < unitsCount)
             {
                 InvokeRepeating(LAUNCH_INTERSEPTOR, 0, 0.15f);
             }

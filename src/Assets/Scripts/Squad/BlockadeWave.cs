@@ -42,7 +42,7 @@ public class BlockadeWave : Wave, IWave {
             bs.targetPosition = new Vector3(startPosition.x, GameGraphics.CURRENT_SPAWN_Y, finalZ);
             bs.setLoadout(sb.level, ShipBallance.DEFENCE_FOCUS, null, true);
             bs.flyIn = true;
-            if (currentUnit == normalPos * currentRow || currentUnit == normalPos * currentRow + 1) {
+            if (currentX == normalPos || currentX == normalPos + 1) {
                 bs.Type = "normal";
             } else {
                 bs.Type = Random.value > 0.5f ? "immune" : "hard";

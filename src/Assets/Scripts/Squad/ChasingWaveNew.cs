@@ -37,7 +37,7 @@ public class ChasingWave : Wave {
 	void Update() {
 		if (activated) {			
 			if (lanesCounter == unitsCount) {
-				if (unitsCount == countToPass) {
+				if (unitsDefeated < countToPass) {
 					GameGraphics.GAME_STAGE_COMPONENT.stateFail(2);
 				} else {
                     GameGraphics.GAME_STAGE_COMPONENT.heroShipComponent.startFire();

@@ -189,6 +189,7 @@ public class Weapon : MonoBehaviour
 			{
 				patternShellCounter = 0;
 				CancelInvoke(FIRE_SHELL);
+				CancelInvoke(CAST_VECTOR);
 				if (!isInterrupted)
 				{
 					Invoke(START_FIRE, weaponBalance.repeatPatternDelay);

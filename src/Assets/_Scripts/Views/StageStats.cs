@@ -54,7 +54,7 @@ public class StageStats:MonoBehaviour{
                 GameSound.Counter.Play();
             }
 
-            if(currentScores == GameGraphics.GAME_STAGE_COMPONENT.scores){
+            if(currentScores == GameGraphics.GAME_STAGE_COMPONENT.scores && currentEnemy == GameGraphics.GAME_STAGE_COMPONENT.squadLink.sb.defeatedUnits){
                 animate = false;
 
                 if(isHiScore){

@@ -193,11 +193,13 @@ public class CruiserModule : Ship {
 		
 		MeshRenderer mr = roofMat.gameObject.GetComponent<MeshRenderer>();
 		Color roofColor = new Color(0.9f, 0.9f, 0.9f, 0f);
+		Material[] roofMaterials = mr.materials;
 		doorL.AllowAnimation = doorR.AllowAnimation = true;
-		for(int i = 0; i < mr.materials.Length; i++) {
-			mr.materials[i] = GameGraphics.MAT_BLACK_TRANSPARENT;
-			mr.materials[i].color = roofColor;
+		for(int i = 0; i < roofMaterials.Length; i++) {
+			roofMaterials[i] = GameGraphics.MAT_BLACK_TRANSPARENT;
+			roofMaterials[i].color = roofColor;
 		}
+		mr.materials = roofMaterials;
 		roofMat.Animate = true;
 		cruiserFront.GetComponent<AlphaBatchMat>().Animate = true;
 		cruiserBack.GetComponent<AlphaBatchMat>().Animate = true;

@@ -104,6 +104,8 @@ public class ZoomToPlanet : MonoBehaviour {
 		if(starMapCamera.isZoomOut) {
 			fadeSpeed = Mathf.Abs(fadeSpeed);
 		}
+		zoomOutPane.GetComponent<Button>().onClick.RemoveAllListeners();
+		zoomOutPane.GetComponent<Button>().onClick.AddListener(zoomOperation);
 		zoomOutPane.SetActive(starMapCamera.isZoomIn);
 		info.GetComponent<Button>().enabled = !starMapCamera.zoomToggle;
 		exit.mode = starMapCamera.isZoomIn ? 2 : 1;

@@ -23,6 +23,7 @@ public class CloseMap : MonoBehaviour
                 break;
 
                 case 2:
+                    silva = Camera.main.GetComponent<StarMapCamera>().lookAtTarget.GetComponent<ZoomToPlanet>();
                     gameObject.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(loadMap);
                     gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(silva.zoomOperation);
                 break;
