@@ -91,5 +91,9 @@ public class LanesTests : InProcess
         Assert.Equal("10", lanes[0].transform.GetChild(0).GetComponent<TextMesh>().text);
         Assert.Equal("1", lanes[9].transform.GetChild(0).GetComponent<TextMesh>().text);
         Assert.Equal(0.02f, hero.maneuverability);
+        Wait(2.1f);
+        foreach (GameObject lane in lanes) Object.Destroy(lane);
+        Wait(2.1f);
+        Assert.True(GameGraphics.STATE_FAIL.activeSelf);
     }
 }

@@ -46,6 +46,8 @@ public class CruiserRulesTests : InProcess
         turrets[2].Armor = 0;
         Assert.False(module.beam1.immune || module.beam2.immune);
         Assert.True(module.shield1.AllowAnimation && module.shield2.AllowAnimation);
+        module.openDoors();
+        Assert.All(module.transform.Find("Roof").GetComponent<MeshRenderer>().sharedMaterials, m => Assert.Same(GameGraphics.MAT_BLACK_TRANSPARENT, m));
     }
 
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // Runs the game's scenes in the test's own process, laid out as the host lays them out,
-// for the rules that need a live stage; each stage gets a save folder of its own.
+// for the rules that need a live stage or star map; each gets a save folder of its own.
 public abstract class InProcess : IDisposable
 {
     static bool registered;
@@ -15,6 +15,11 @@ public abstract class InProcess : IDisposable
     protected HeroShip hero { get { return stage.heroShipComponent; } }
 
     protected void Stage(int mission)
+    {
+        Open(Scenes.STAGE, mission);
+    }
+
+    protected void Open(string scene, int mission = 0)
     {
         if (!registered)
         {
@@ -30,7 +35,7 @@ public abstract class InProcess : IDisposable
         UnityEngine.Random.InitState(1);
         StandIn.Frame();
         Squad.CURRENT_STAGE = mission;
-        StandIn.LoadScene(Scenes.STAGE);
+        StandIn.LoadScene(scene);
         StandIn.Frame();
     }
 

@@ -46,7 +46,7 @@ public class Player
     }
 
     // A finger on the hero ship: each tenth of a second it drags the ship toward the speed lane ahead (the ship is slower
-    // to steer in the chase), else under the enemy.
+    // to steer in the chase), else under the enemy; the camera maps 14 units across the screen's 1080 pixels.
     public static string FollowLanes(string output)
     {
         Vector3[] lane = Positions(output, "SpeedLane(Clone)"), enemy = Positions(output, "FighterI(Clone)"), boss = Positions(output, "FighterV(Clone)");

@@ -83,6 +83,92 @@ public class StageRulesTests : InProcess
         Assert.True(Vector3.Distance(new Vector3(-4.2f, 0f, -3.3f), hero.transform.position) < 0.01f);
     }
 
+    [Fact]
+    public void AnEnemysVectorCastPatternKeepsItsRate()
+    {
+        Stage(0);
+        Wait(4f);
+        Weapon weapon = Object.Instantiate(stage.squadLink.currentWave.Units[0].GetComponent<Ship>().Weapons[0].gameObject).GetComponent<Weapon>();
+        Wait(0.02f);
+        WeaponBallance laser = ShipLoadout.getIndependentWeaponBallance("Laser");
+        laser.fireFrq = 1f;
+        laser.repeat = 2;
+        laser.repeatPatternDelay = 1f;
+        weapon.isEnemy = true;
+        weapon.setWeapon(laser);
+        HashSet<Shell> shells = new HashSet<Shell>();
+        for (int i = 0; i < 500; i++)
+        {
+            StandIn.Frame();
+            foreach (GameObject g in StandIn.All())
+                if (g.GetComponent<Shell>() != null && g.GetComponent<Shell>().father == weapon.transform.GetChild(0)) shells.Add(g.GetComponent<Shell>());
+        }
+        Assert.Equal(10, shells.Count);
+    }
+
+    [Fact]
+    public void AResumedWaveKeepsOneRamScheduleForAShipWithAddons()
+    {
+        Stage(0);
+        hero.stopFire();
+        hero.blockStartFire = true;
+        Wait(8.5f);
+        Wave wave = stage.squadLink.currentWave;
+        for (int i = 0; i < 2; i++)
+        {
+            Ship boss = Put(Resources.Load(Ship.FIGHTER_V) as GameObject, Vector3.zero).GetComponent<Ship>();
+            boss.WaveConnect = wave;
+            wave.Units.Add(boss.gameObject);
+        }
+        Wait(0.1f);
+        stage.squadLink.commandSquadPause(false);
+        stage.squadLink.commandSquadPause(true);
+        int units = wave.Units.Count;
+        for (int i = 0; i < 3000 && wave.Units.Count == units; i++) StandIn.Frame();
+        Assert.Equal(units - 1, wave.Units.Count);
+    }
+
+    [Fact]
+    public void AQueenSquadPausedMidLaunchLaunchesTheRestOnResume()
+    {
+        Stage(0);
+        hero.stopFire();
+        hero.blockStartFire = true;
+        QueenSquad queen = new GameObject("Queen").AddComponent<QueenSquad>();
+        Wait(0.3f);
+        queen.commandSquadPause(false);
+        Wait(1f);
+        Assert.True(queen.Units.Count < queen.unitsCount);
+        queen.commandSquadPause(true);
+        HashSet<GameObject> launched = new HashSet<GameObject>();
+        for (int i = 0; i < 100; i++)
+        {
+            StandIn.Frame();
+            launched.UnionWith(queen.Units);
+        }
+        Assert.Equal(queen.unitsCount, launched.Count);
+    }
+
+    [Fact]
+    public void EachBlockadeRowHasTwoNormalShipsSideBySide()
+    {
+        Stage(2);
+        hero.stopFire();
+        hero.blockStartFire = true;
+        BlockadeWave blockade = stage.GetComponent<BlockadeWave>();
+        blockade.initWave(SquadBalance.Squads[2]);
+        Wait(1.3f);
+        Assert.Equal(12, blockade.Units.Count);
+        for (int row = 0; row < 3; row++)
+        {
+            List<int> normal = new List<int>();
+            for (int x = 0; x < 4; x++)
+                if (blockade.Units[row * 4 + x].GetComponent<BlockShip>().Type == "normal") normal.Add(x);
+            Assert.Equal(2, normal.Count);
+            Assert.Equal(normal[0] + 1, normal[1]);
+        }
+    }
+
     // Wins the first stage with 500 scores over a mission saved with the old rating and hi score.
     MissionData Win(string oldRating, int oldHiScores, int totalUnits, int defeatedUnits)
     {
@@ -107,6 +193,10 @@ public class StageRulesTests : InProcess
         Assert.Equal(500, mission.hiScores);
         Assert.True(GameGraphics.STATE_SUCCESS.GetComponent<StageStats>().isHiScore);
         Assert.Equal(1, Memory.GAME_MEMORY.currentMission);
+        Wait(3f);
+        StageStats stats = GameGraphics.STATE_SUCCESS.GetComponent<StageStats>();
+        Assert.Equal("Enemies defeated: 65 / 100\nScores: 500", stats.stats.text);
+        Assert.True(stats.rank.gameObject.activeSelf);
 
         mission = Win("C", 900, 10, 10);
         Assert.Equal("S", mission.rating);

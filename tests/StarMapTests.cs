@@ -1,3 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class StarMapTests
@@ -25,5 +27,30 @@ public class StarMapTests
         Assert.Contains("Silva position (1.00, 0.00, 2.00) active True", output);
         Assert.Contains("Canvas/ZoomOutPane position (0.00, 0.00, 0.00) active False", output);
         Assert.Contains("scene Assets/_Scenes/Base.unity", output);
+    }
+}
+
+public class StarMapRulesTests : InProcess
+{
+    [Fact]
+    public void ThePaneAndTheExitZoomOutThePlanetZoomedInto()
+    {
+        Open(Scenes.STAR_MAP);
+        GameObject silva = GameObject.Find("Silva");
+        ZoomToPlanet other = Put(silva, new Vector3(-3f, 0f, 2f)).GetComponent<ZoomToPlanet>();
+        other.info = Object.Instantiate(silva.GetComponent<ZoomToPlanet>().info, GameGraphics.CANVAS.transform);
+        StarMapCamera camera = Camera.main.GetComponent<StarMapCamera>();
+        foreach (GameObject zoomOut in new[] { ZoomToPlanet.zoomOutPane, GameObject.Find("ExitMap") })
+        {
+            Wait(1f);
+            StandIn.Click(other.gameObject);
+            Wait(1f);
+            StandIn.Click(zoomOut);
+            Wait(1f);
+            Assert.Same(other.transform, camera.lookAtTarget);
+            Assert.False(camera.zoomToggle);
+            Assert.True(other.info.GetComponent<Button>().enabled);
+        }
+        Assert.Equal(Scenes.STAR_MAP, StandIn.sceneName);
     }
 }
