@@ -96,12 +96,16 @@ public class StageRulesTests : InProcess
         laser.repeatPatternDelay = 1f;
         weapon.isEnemy = true;
         weapon.setWeapon(laser);
+        Transform shellPoint = weapon.transform.GetChild(0);
         HashSet<Shell> shells = new HashSet<Shell>();
         for (int i = 0; i < 500; i++)
         {
             StandIn.Frame();
             foreach (GameObject g in StandIn.All())
-                if (g.GetComponent<Shell>() != null && g.GetComponent<Shell>().father == weapon.transform.GetChild(0)) shells.Add(g.GetComponent<Shell>());
+            {
+                Shell shell = g.GetComponent<Shell>();
+                if (shell != null && shell.father == shellPoint) shells.Add(shell);
+            }
         }
         Assert.Equal(10, shells.Count);
     }
