@@ -59,7 +59,7 @@ public class Garrett : MonoBehaviour {
 	Pistol leftPistol;
 	Pistol rightPistol;
 	GameObject garrettSpotlight;
-	BoxCollider colliderTransform;
+	BoxCollider bodyCollider;
 	public Transform closestEnemyPos;
 	Transform currentTransform;
 	public bool isClosest;
@@ -70,7 +70,7 @@ public class Garrett : MonoBehaviour {
 	Vector3 currentLookVector;
 	Vector3 lookVectorDistance;
 	Vector3 yPos;
-	Quaternion xRot;
+	Quaternion yRot;
 	Vector3 lightOffset;
 
 	public List<GameObject> Units;
@@ -90,7 +90,7 @@ public class Garrett : MonoBehaviour {
 	isTurnedLeft,
 	isRunLastState,
 	isFinishMove;
-	float angleDiffrence;
+	float angleDifference;
 	float cameraOffset;
 
 	int i;
@@ -279,7 +279,7 @@ public class Garrett : MonoBehaviour {
 			}
 			if (currentPoint == WaveConnect.Directions.Count) {
 				currentPoint = WaveConnect.Directions.Count - 1;
-				WaveConnect.finshWave ();
+				WaveConnect.finishWave ();
 				Idle = true;
 
 				Invoke ("finishMove", 0.3f);
@@ -319,7 +319,7 @@ public class Garrett : MonoBehaviour {
 		defaultRotation  =	 transform.rotation;
 		lightOffset = new Vector3 (0.9f, 2.37f, 1.98f);
 
-		colliderTransform = 	 GetComponent<BoxCollider>();
+		bodyCollider = 	 GetComponent<BoxCollider>();
 	}
 
 	//////////////////
@@ -333,8 +333,8 @@ public class Garrett : MonoBehaviour {
 			transform.position = Vector3.MoveTowards (transform.position, currentTransform.position, speed * Time.deltaTime) + strafeOffset * Time.deltaTime;
 			yPos = new Vector3(transform.position.x, garretY, transform.position.z);
 			transform.position = yPos;
-			xRot = Quaternion.Euler (0, transform.rotation.eulerAngles.y, 0);
-			transform.rotation = xRot; 
+			yRot = Quaternion.Euler (0, transform.rotation.eulerAngles.y, 0);
+			transform.rotation = yRot; 
 			garrettSpotlight.transform.position = transform.position + lightOffset;
 		}
 	}
@@ -378,29 +378,29 @@ public class Garrett : MonoBehaviour {
 		if (isFinishMove) 
 		{
 			finalShots++;
-			GameObject rPrefab = Instantiate (GameGraphics.REWARD_BOT_PREFAB, p.transform.position, p.transform.rotation);
+			GameObject rewardBot = Instantiate (GameGraphics.REWARD_BOT_PREFAB, p.transform.position, p.transform.rotation);
 			if (finalShots == 1) {
-				rPrefab.transform.position += p.transform.right * 0.2f;
+				rewardBot.transform.position += p.transform.right * 0.2f;
 			}
 			if (finalShots == 2)
 			{
-				rPrefab.transform.position -= p.transform.right * 0.2f;
+				rewardBot.transform.position -= p.transform.right * 0.2f;
 			}		
 			if (finalShots == 3)
 			{
-				rPrefab.transform.position -= p.transform.right * 0.2f;
+				rewardBot.transform.position -= p.transform.right * 0.2f;
 				animator.enabled = false;
 				stopTime ();
 			}
 		}
-		fireLight.runExplosionLigh = true;
+		fireLight.runExplosionLight = true;
 		p.feedback.play ();
-		setClosesEnemyTransform ();
+		setClosestEnemyTransform ();
 		p.fire (distance * 4);
 	}
 
 
-	public void setClosesEnemyTransform()
+	public void setClosestEnemyTransform()
 	{
 		if (WaveConnect.Units.Count > 0 ) {
 			WaveConnect.Units.Sort (delegate(GameObject a, GameObject b) {
@@ -470,7 +470,7 @@ public class Garrett : MonoBehaviour {
 
 		if (other.gameObject.tag == Ship.ENEMY_TAG) {
 			isRunLastState = isRunning;
-			setClosesEnemyTransform ();
+			setClosestEnemyTransform ();
 			currentBot = other.gameObject.GetComponent<DefenceBot>();
 			currentBot.stopAndResume ();
 			currentBot.Attack = true;
@@ -580,7 +580,7 @@ public class Garrett : MonoBehaviour {
 
 	void strafeLeft()
 	{
-		colliderTransform.center = new Vector3 (colliderTransform.center.x, 0.8f, colliderTransform.center.z);
+		bodyCollider.center = new Vector3 (bodyCollider.center.x, 0.8f, bodyCollider.center.z);
 		strafeOffset = transform.forward;
 	}
 
@@ -592,7 +592,7 @@ public class Garrett : MonoBehaviour {
 
 	void stopStrafe()
 	{
-		colliderTransform.center = new Vector3 (colliderTransform.center.x, -0.13f, colliderTransform.center.z);
+		bodyCollider.center = new Vector3 (bodyCollider.center.x, -0.13f, bodyCollider.center.z);
 		if(!isIdle)
 			Run = true;
 		GameSound.Step.Play ();

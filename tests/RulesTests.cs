@@ -57,7 +57,7 @@ public class RulesTests
         Memory.GAME_MEMORY = new GameMemory();
         Memory.GAME_MEMORY.fireFrqMod = -0.04f;
         WeaponBallance pulse = ShipLoadout.getIndependentWeaponBallance("Pulse");
-        pulse.enchance();
+        pulse.enhance();
         Assert.Equal(0.54f, pulse.fireFrq, 4);
         Assert.Equal(4.96f, pulse.speed, 4);
         Assert.False(pulse.frqCapReached);
@@ -65,21 +65,21 @@ public class RulesTests
 
         Memory.GAME_MEMORY.fireFrqMod = 0.4f;
         WeaponBallance laser = ShipLoadout.getIndependentWeaponBallance("Laser");
-        laser.enchance();
+        laser.enhance();
         Assert.Equal(WeaponBallance.FRQ_LIMIT, laser.fireFrq);
         Assert.Equal(WeaponBallance.PATTERN_DELAY_LIMIT, laser.repeatPatternDelay);
         Assert.True(laser.frqCapReached && laser.patternCapReached);
 
         Memory.GAME_MEMORY.fireFrqMod = 0.1f;
         WeaponBallance arc = ShipLoadout.getIndependentWeaponBallance("Arc");
-        arc.enchance();
+        arc.enhance();
         Assert.Equal(0.9f, arc.repeatPatternDelay, 4);
         Assert.True(arc.frqCapReached);
         Assert.False(arc.patternCapReached);
 
         Memory.GAME_MEMORY.fireFrqMod = -0.04f;
         WeaponBallance beam = ShipLoadout.getIndependentWeaponBallance("Beam");
-        beam.enchance();
+        beam.enhance();
         float slower = (6f / 6.04f - 1f) * 4f;
         Assert.Equal(6.04f, beam.fireFrq, 4);
         Assert.Equal(2f + 2f * slower, beam.life, 4);

@@ -14,7 +14,7 @@ public class CruiserDefence : Wave, IWave {
 	public void initWave(SquadBalanceItem squadBalanceItem) {
 		sb = squadBalanceItem;
 		initTimer();
-        GameGraphics.GAME_STAGE_COMPONENT.controlAddidiotnalUI(true);
+        GameGraphics.GAME_STAGE_COMPONENT.controlAdditionalUI(true);
 	}
 
 	public void launchUnit() {
@@ -46,7 +46,7 @@ public class CruiserDefence : Wave, IWave {
 
 	}
 
-	public void finshWave() {
+	public void finishWave() {
         Directions[Directions.Count - 1].GetComponent<BoxCollider>().enabled = false;
 		for (int i = 0; i < Units.Count; i++) {
 			GameObject.Destroy(Units[i]);

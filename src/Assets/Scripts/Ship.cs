@@ -458,8 +458,8 @@ public class Ship : MonoBehaviour
 			GameSound.CriticalDamage.Stop();
 		}
 
-		GameSound.WeaponsDisbaled.Play();
-		GameGraphics.GAME_SOUND.Limit(GameSound.WeaponsDisbaled, .5f);
+		GameSound.WeaponsDisabled.Play();
+		GameGraphics.GAME_SOUND.Limit(GameSound.WeaponsDisabled, .5f);
 	}
 
 	/// <summary>
@@ -512,7 +512,7 @@ public class Ship : MonoBehaviour
 		GameObject explosion = Instantiate(GameStage.psExplosion, transform.position, transform.rotation);
 
 		GameObject light = Instantiate(GameStage.explosionLight, explosion.transform);
-		light.GetComponent<ExplosionLight>().runExplosionLigh = true;
+		light.GetComponent<ExplosionLight>().runExplosionLight = true;
 
 		Destroy(explosion, 3);
 	}

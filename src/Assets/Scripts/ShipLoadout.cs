@@ -43,13 +43,12 @@ public class ShipLoadout {
         ballanced = new ShipBallance(0.5f, 0.5f);
         attacking = new ShipBallance(0.8f, 0.2f);
         defencive = new ShipBallance(0.4f, 0.6f);
-        Dictionary<string, WeaponBallance> dictionary = new Dictionary<string, WeaponBallance>();
-        dictionary.Add("Pulse", new WeaponBallance("Pulse", 20));
-        dictionary.Add("Turret", new WeaponBallance("Turret", 30));
-        dictionary.Add("Laser", new WeaponBallance("Laser", 50));
-        dictionary.Add("Arc", new WeaponBallance("Arc", 70));
-        dictionary.Add("Beam", new WeaponBallance("Beam", 90));
-        WEAPONS = dictionary;
+        WEAPONS = new Dictionary<string, WeaponBallance>();
+        WEAPONS.Add("Pulse", new WeaponBallance("Pulse", 20));
+        WEAPONS.Add("Turret", new WeaponBallance("Turret", 30));
+        WEAPONS.Add("Laser", new WeaponBallance("Laser", 50));
+        WEAPONS.Add("Arc", new WeaponBallance("Arc", 70));
+        WEAPONS.Add("Beam", new WeaponBallance("Beam", 90));
         Focus = new string[]{ "attack focused", "ballance focused", "defence focused" };
     }
 
@@ -74,14 +73,13 @@ public class ShipLoadout {
 	}
 
 	public static WeaponBallance getIndependentWeaponBallance(string _weaponType) {
-		Dictionary<string, WeaponBallance> dictionary = cloneWeaponsList();
-		return dictionary[_weaponType];
+		return cloneWeaponsList()[_weaponType];
 	}
 
 	public static string[] getWeaponNamesArray(Dictionary<string, WeaponBallance> D) {
-		string[] array = new string[D.Keys.Count];
-		D.Keys.CopyTo(array, 0);
-		return array;
+		string[] names = new string[D.Keys.Count];
+		D.Keys.CopyTo(names, 0);
+		return names;
 	}
 
 	public void getLoadout(int weaponsCount, int _level, string _shipFocus = null, Dictionary<string, WeaponBallance> _Ship_Weapons = null) {
@@ -102,9 +100,9 @@ public class ShipLoadout {
 		}
 		else {
 			weaponBallance = ((_Weapons.Count <= 1) ? _Weapons[WeaponNames[0]] : _Weapons[WeaponNames[Random.Range(0, WeaponNames.Count)]]);
-			int num = weaponBallance.weaponPoints * weaponsCount - weaponPoints;
-            float num2 = ((!weaponBallance.forceFireFrq) ? 1.5f : weaponBallance.fireFrq);
-			float frqFireAdditoins = ((num <= 0) ? num2 : (num2 + (float)num * 0.0039999997f));
+			int pointsLacking = weaponBallance.weaponPoints * weaponsCount - weaponPoints;
+            float baseFireFrq = weaponBallance.forceFireFrq ? weaponBallance.fireFrq : BASE_FIRE_FRQ_ENEMY;
+			float frqFireAdditions = pointsLacking <= 0 ? baseFireFrq : baseFireFrq + pointsLacking * FRQ_FIRE_ONE_COST;
 			if (weaponBallance.weaponType == "Laser") {
 				defencePoints -= HP_POINTS;
                 weaponBallance.repeat = 3;
@@ -112,7 +110,7 @@ public class ShipLoadout {
                 weaponBallance.speed = 30f;
 			}
 			for (int i = 0; i < weaponsCount; i++) {
-				weaponBallance.fireFrq = frqFireAdditoins;
+				weaponBallance.fireFrq = frqFireAdditions;
 				WeaponsOutput.Add(weaponBallance);
 				weaponPoints -= weaponBallance.weaponPoints;
 			}
@@ -146,7 +144,7 @@ public class ShipLoadout {
 		int i;
 		int count = WeaponsOutput.Count;
 		float frqdiv = (float)weaponPoints / (float)count * FRQ_FIRE_ONE_COST;
-		int num;
+		int hpGained;
 		if (frqdiv > 0f) {
 			for (i = 0; i < count; i++) {
                 WeaponBallance weaponBallance = WeaponsOutput[i];
@@ -175,8 +173,8 @@ public class ShipLoadout {
 			weaponPoints = 0;
 		}
 		if (defencePoints >= 10) {
-			num = (int)Mathf.Floor((float)defencePoints / 10f);
-			HP += num;
+			hpGained = (int)Mathf.Floor(defencePoints / HP_ONE_COST);
+			HP += hpGained;
 			defencePoints = 0;
 		}
 	}
@@ -192,21 +190,21 @@ public class ShipLoadout {
 	}
 
 	public static Dictionary<string, WeaponBallance> cloneWeaponsList() {
-        Dictionary<string, WeaponBallance> dictionary = new Dictionary<string, WeaponBallance>();
+        Dictionary<string, WeaponBallance> clone = new Dictionary<string, WeaponBallance>();
         foreach (string key in ShipLoadout.WEAPONS.Keys) {
-			dictionary.Add(key, new WeaponBallance(ShipLoadout.WEAPONS[key].weaponType, ShipLoadout.WEAPONS[key].weaponPoints));
+			clone.Add(key, new WeaponBallance(ShipLoadout.WEAPONS[key].weaponType, ShipLoadout.WEAPONS[key].weaponPoints));
 		}
-		return dictionary;
+		return clone;
 	}
 
 	public static int indexOf(Dictionary<string, WeaponBallance> A, string search) {
-		int num = 0;
+		int index = 0;
         foreach (string key in A.Keys) {
 			if (key == search) {
 				break;
 			}
-			num++;
+			index++;
 		}
-		return num;
+		return index;
 	}
 }

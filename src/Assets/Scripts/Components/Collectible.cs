@@ -3,14 +3,14 @@ using System;
 
 public class Collectible : MonoBehaviour {
 	public static string tossType() {
-		float num = UnityEngine.Random.value;
-		if (num <= .6f) {
+		float toss = UnityEngine.Random.value;
+		if (toss <= .6f) {
 			return COL_BOOM;
 		}
-		if (num > .6f && num < .8f) {
+		if (toss > .6f && toss < .8f) {
 			return COL_XP;
 		}
-		if (num >= .8f) {
+		if (toss >= .8f) {
 			return COL_RESTORE;
 		}
 		return null;

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 public class ExplosionLight : MonoBehaviour {
-	private bool _runExplosionLigh;
-	public bool runExplosionLigh {
+	private bool _runExplosionLight;
+	public bool runExplosionLight {
 		set {
-			_runExplosionLigh = value;
+			_runExplosionLight = value;
 			lightComponent.intensity = value ? maxIntensity : 0;
 		}
 	}
@@ -16,7 +16,7 @@ public class ExplosionLight : MonoBehaviour {
 
 	private void Awake () {
 		lightComponent = GetComponent<Light> ();
-		runExplosionLigh = false;
+		runExplosionLight = false;
 	}
 
 	private void Start () {
@@ -24,13 +24,13 @@ public class ExplosionLight : MonoBehaviour {
 	}
 
 	private void Update () {
-		if (_runExplosionLigh) {
+		if (_runExplosionLight) {
 			lightComponent.intensity -= speed;
 			if (lightComponent.intensity <= 0) {
 				if (isDestroy) {
 					Destroy (gameObject);
 				} else {
-					runExplosionLigh = false;
+					runExplosionLight = false;
 				}
 			}
 		}

@@ -76,9 +76,9 @@ public class HeroShip : Ship
                 briefImmunity(4f);
                 Resurrections--;
 
-                if (GameSound.WeaponsDisbaled.isPlaying)
+                if (GameSound.WeaponsDisabled.isPlaying)
                 {
-                    GameSound.WeaponsDisbaled.Stop();
+                    GameSound.WeaponsDisabled.Stop();
                 }
                 GameSound.CriticalDamage.Play();
                 GameGraphics.GAME_SOUND.Limit(GameSound.CriticalDamage, 0.5f);
@@ -179,8 +179,8 @@ public class HeroShip : Ship
         armor = shipLoadout.HP = Memory.GAME_MEMORY.armor;
         maneuverability = .15f;
 
-        center.enchance();
-        side.enchance();
+        center.enhance();
+        side.enhance();
 
         Weapons.Clear();
         addWeapon(center, WeaponPoints[0], isEnemy, _customLaunch);
@@ -240,7 +240,7 @@ public class HeroShip : Ship
         {
             Time.timeScale = 1;
             controlShipButton.active = false;
-            GameGraphics.GAME_STAGE_COMPONENT.controlAddidiotnalUI(false);
+            GameGraphics.GAME_STAGE_COMPONENT.controlAdditionalUI(false);
         }
     }
 
@@ -251,7 +251,7 @@ public class HeroShip : Ship
             Time.timeScale = 0.2f;
             Time.fixedDeltaTime = Time.timeScale * 0.02f;
             controlShipButton.active = true;
-            GameGraphics.GAME_STAGE_COMPONENT.controlAddidiotnalUI(true);
+            GameGraphics.GAME_STAGE_COMPONENT.controlAdditionalUI(true);
         }
 
     }

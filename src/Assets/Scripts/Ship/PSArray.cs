@@ -7,7 +7,7 @@ public class PSArray : Ship {
 	public ParticleSystem[] PSystems;
 	public PSToCollect[] PScollect;
 
-	private Vector3 uppperPos = new Vector3 (0, 18.5f, 4.3f);
+	private Vector3 upperPos = new Vector3 (0, 18.5f, 4.3f);
 	private Vector3 normalPos = new Vector3 (0, 0, 4.3f);
 	public bool isRotating;
 	public float speedRot;
@@ -33,8 +33,8 @@ public class PSArray : Ship {
 			PScollect [a] = ps.GetComponent<PSToCollect> ();
 		}
 		v = new Vector3 (0, speedRot, 0);
-		transform.position = uppperPos;
-		moveUpY = uppperPos.y;
+		transform.position = upperPos;
+		moveUpY = upperPos.y;
 		moveDownY = 0f;
 		moveDown = true;
 		Invoke ("changeDirection", 3f);
@@ -52,7 +52,7 @@ public class PSArray : Ship {
 			timePassed += updateSpeed;
 			stageResUI.localScale = new Vector3 (timePassed / repairTime, 1, 1);
 		}
-		transform.position = Vector3.Lerp (uppperPos, normalPos, timePassed);
+		transform.position = Vector3.Lerp (upperPos, normalPos, timePassed);
 	}
 
 	private void changeDirection () {

@@ -9,11 +9,11 @@ public class ChasingWave : Wave {
 	
 	}
 
-	public void generateLanes(int _zRez, float _zTight) {
+	public void generateLanes(int _zRes, float _zTight) {
 		Vector3 pos = new Vector3();
 		GameObject lane;
 		xRes = 3;
-		unitsCount = zRes = _zRez;
+		unitsCount = zRes = _zRes;
 		getGrid();
 		cutTacticalGrid();
         countToPass = (int)(Grid.Count * 0.7f);

@@ -17,7 +17,7 @@ public class QueenSquad : MonoBehaviour
     private int currentInterseptor;
     private int i;
     private GameObject interseptor;
-    private Interseptor interspetorComponent;
+    private Interseptor interseptorComponent;
     private float globalxRot;
     private float globalzRot;
     private int radius;
@@ -98,12 +98,12 @@ public class QueenSquad : MonoBehaviour
         {
             interseptor                         = Instantiate(GameGraphics.INTERSEPTOR_PREFAB, GameGraphics.STAGE_OUTSIDE_POS, GameGraphics.QUATERNION_ZERO);
 
-            interspetorComponent                = interseptor.GetComponent<Interseptor>();
-            interspetorComponent.startCircleMove = true;
-            interspetorComponent.xRotPoint      = globalxRot;
-            interspetorComponent.zRotPoint      = globalzRot;
-            interspetorComponent.radius         = radius;
-            interspetorComponent.AddsConnect    = this;
+            interseptorComponent                = interseptor.GetComponent<Interseptor>();
+            interseptorComponent.startCircleMove = true;
+            interseptorComponent.xRotPoint      = globalxRot;
+            interseptorComponent.zRotPoint      = globalzRot;
+            interseptorComponent.radius         = radius;
+            interseptorComponent.AddsConnect    = this;
 
             Units.Add(interseptor);
        

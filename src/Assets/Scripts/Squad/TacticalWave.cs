@@ -72,7 +72,7 @@ public class TacticalWave : Wave, IWave
             CancelInvoke(LAUNCH_UNIT);
             waveDeployed 	 = true;
             dismissRate = sb.comingRate*2;
-            hangTime = (sb.hang - 2)*tacticalHangMultiplayer * Units.Count;
+            hangTime = (sb.hang - 2)*tacticalHangMultiplier * Units.Count;
             InvokeRepeating(CAST_RAM, hangTime, dismissRate);
         }
     }

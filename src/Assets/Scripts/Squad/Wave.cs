@@ -13,7 +13,7 @@ public class Wave : MonoBehaviour
 	public const string CAST_RAM = "castFlyOut";
 	public const int RAM_TIME = 2;		
 	
-	public static int tacticalHangMultiplayer = 2; // tactical is starting this times later
+	public static int tacticalHangMultiplier = 2; // tactical is starting this times later
 	
 	public SquadBalanceItem sb; //custom wave - to be set to concrete instance when initialized	
 	

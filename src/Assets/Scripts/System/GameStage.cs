@@ -146,7 +146,7 @@ public class GameStage : MonoBehaviour {
 
 		Memory.GAME_MEMORY.oldXp = Memory.GAME_MEMORY.xp;
 
-		controlAddidiotnalUI (false);
+		controlAdditionalUI (false);
 
 		GameGraphics.GAME_SOUND.cancelInvoke ();
 		GameGraphics.GAME_SOUND.Play (GameSound.Silva, GameSound.SilvaLoop);
@@ -178,7 +178,7 @@ public class GameStage : MonoBehaviour {
 		squadLink.startSquad ();
 	}
 
-	public void controlAddidiotnalUI (bool show) {
+	public void controlAdditionalUI (bool show) {
 		GameGraphics.TOP_PANEL_TRANSFORM.anchoredPosition = show ? Vector3.zero : GameGraphics.TOP_PANEL_IN_ACTION_POS;
 	}
 
@@ -194,7 +194,7 @@ public class GameStage : MonoBehaviour {
 			squadLink.sb.bossCalled = false;
 		}
 		heroShipComponent.mouseEnabled = false;
-		controlAddidiotnalUI (false);
+		controlAdditionalUI (false);
 		HeroShip.zMax = 10f;
 		Time.timeScale = 1;
 	}

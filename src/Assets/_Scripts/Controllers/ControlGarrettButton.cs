@@ -12,7 +12,7 @@ public class ControlGarrettButton : MonoBehaviour, IPointerDownHandler, IPointer
 
 	public void OnPointerDown (PointerEventData e) {
 		if(!strafeMode){
-			G.setClosesEnemyTransform();
+			G.setClosestEnemyTransform();
 			G.Back = true;
 		}else{
 			G.Strafe = true;

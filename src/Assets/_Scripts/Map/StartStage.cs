@@ -54,8 +54,8 @@ public class StartStage : MonoBehaviour
 	private void loadStage()
 	{
 		Squad.CURRENT_STAGE = ((Memory.GAME_MEMORY.currentMission >= 4) ? 3 : Memory.GAME_MEMORY.currentMission);
-		Image component = Object.Instantiate(GameGraphics.LOADING, GameGraphics.CANVAS.transform).GetComponent<Image>();
-		component.sprite = GameGraphics.LOADING_SILVA;
+		Image load = Instantiate(GameGraphics.LOADING, GameGraphics.CANVAS.transform).GetComponent<Image>();
+		load.sprite = GameGraphics.LOADING_SILVA;
 		Invoke("loadScene", 0.3f);
 	}
 

@@ -33,8 +33,8 @@ public class StartStageFromMap : MonoBehaviour
 	private void loadStage()
 	{
 		Squad.CURRENT_STAGE = stage;
-		Image component = Object.Instantiate(GameGraphics.LOADING, GameGraphics.CANVAS.transform).GetComponent<Image>();
-		component.sprite = GameGraphics.LOADING_SILVA;
+		Image load = Instantiate(GameGraphics.LOADING, GameGraphics.CANVAS.transform).GetComponent<Image>();
+		load.sprite = GameGraphics.LOADING_SILVA;
 		GameSound.Install.Play();
 		Invoke("loadScene", 0.3f);
 	}

@@ -82,7 +82,7 @@ public class ZoomToPlanet : MonoBehaviour {
 	
 	public void zoomOperation() {
 		// check scripted open missions
-		bool isNotBlocked = true;
+		bool isLocked = true;
 		int i, index;
 		string bossNameApplicable = null;
 		MissionData missionData;
@@ -117,13 +117,13 @@ public class ZoomToPlanet : MonoBehaviour {
 			missionData = Memory.GAME_MEMORY.getMission(index - 1);
 			
 			// establish current mission data and blockade condition
-			isNotBlocked = index > 4;
+			isLocked = index > 4;
 			
 			// apply boss name
 			if(i == 4) {
 				bossNameApplicable = bossName;
 			}
-			missionsComponent.setMission(i, index, isNotBlocked, missionData.rating, bossNameApplicable);
+			missionsComponent.setMission(i, index, isLocked, missionData.rating, bossNameApplicable);
 		}
 		
 		// enable mission active buttons

@@ -167,10 +167,10 @@ public class Weapon : MonoBehaviour
 				vectorPulse.Animate = false;
 			}
 			shellInstance = Object.Instantiate(shell, shellPoint.position, shellPoint.rotation);
-			Shell component = shellInstance.GetComponent<Shell>();
+			Shell shellComponent = shellInstance.GetComponent<Shell>();
 			shellInstance.GetComponent<Rigidbody>().velocity = shellPoint.forward * weaponBalance.speed;
-			component.isEnemy = isEnemy;
-			component.father = shellPoint;
+			shellComponent.isEnemy = isEnemy;
+			shellComponent.father = shellPoint;
 			fireFeedback.play();
 			GameSound.MusicBox(shellPoint.parent.GetComponent<Weapon>().weaponBalance.soundId);
 			if (weaponBalance.weaponType == "Beam")

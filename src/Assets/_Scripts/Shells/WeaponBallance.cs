@@ -92,32 +92,32 @@ public class WeaponBallance
 		}
 	}
 
-	public void enchance()
+	public void enhance()
 	{
-		float num = Memory.GAME_MEMORY.fireFrqMod * -1f;
-		float num2 = fireFrq / (fireFrq + num) - 1f;
+		float frqMod = Memory.GAME_MEMORY.fireFrqMod * -1f;
+		float chargeCorrectionFactor = fireFrq / (fireFrq + frqMod) - 1f;
 		switch (weaponType)
 		{
 		case "Laser":
-			repeatPatternDelay = 0.5f + num;
+			repeatPatternDelay = 0.5f + frqMod;
 			repeat = 3;
-			fireFrq += num;
+			fireFrq += frqMod;
 			break;
 		case "Pulse":
 			repeatPatternDelay = 0f;
 			repeat = 0;
-			fireFrq += num;
+			fireFrq += frqMod;
 			break;
 		case "Arc":
 			forceFireFrq = true;
-			fireFrq = 0.1f + num;
-			repeatPatternDelay += num;
+			fireFrq = 0.1f + frqMod;
+			repeatPatternDelay += frqMod;
 			break;
 		case "Beam":
-			num2 *= 4f;
-			fireFrq += num;
-			life += life * num2;
-			setupTime = Beam.CHARGE_TIME - num2 * Beam.CHARGE_TIME;
+			chargeCorrectionFactor *= 4f;
+			fireFrq += frqMod;
+			life += life * chargeCorrectionFactor;
+			setupTime = Beam.CHARGE_TIME - chargeCorrectionFactor * Beam.CHARGE_TIME;
 			muteTime = life - setupTime;
 			break;
 		}

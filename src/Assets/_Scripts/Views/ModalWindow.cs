@@ -111,7 +111,7 @@ public class ModalWindow : MonoBehaviour{
     void setWeapon(){
 
         string newToSet, oldToRemove;
-        int multipliyer = HardpointUI.OPERATING_HARDPOINT.isCenter ? 1 : 2;
+        int multiplier = HardpointUI.OPERATING_HARDPOINT.isCenter ? 1 : 2;
             
         oldToRemove = HardpointUI.OPERATING_HARDPOINT.isCenter ? Memory.GAME_MEMORY.centerWeapon : Memory.GAME_MEMORY.sideWeapon;
 
@@ -130,8 +130,8 @@ public class ModalWindow : MonoBehaviour{
         newToSet = WeaponNames [currentWeapon];
         reflectContent(newToSet);
 
-        int pointsLeft = GameGraphics.LOADOUT_MISC.pointsLeft + D [oldToRemove].weaponPoints * multipliyer;
-        bool isAllowedToSet = pointsLeft >= (D [newToSet].weaponPoints * multipliyer);
+        int pointsLeft = GameGraphics.LOADOUT_MISC.pointsLeft + D [oldToRemove].weaponPoints * multiplier;
+        bool isAllowedToSet = pointsLeft >= (D [newToSet].weaponPoints * multiplier);
 
         if(HardpointUI.OPERATING_HARDPOINT.isCenter){
             if(isAllowedToSet){
@@ -153,7 +153,7 @@ public class ModalWindow : MonoBehaviour{
             bg.color = GameGraphics.COLOR_UI_RED;
             headline.color = GameGraphics.COLOR_UI_RED;
             close.transform.GetChild (0).GetComponent<Image> ().color = GameGraphics.COLOR_UI_RED;
-            close.transform.GetChild (1).GetComponent<Text> ().text = "Points: " + (pointsLeft - D [newToSet].weaponPoints * multipliyer);
+            close.transform.GetChild (1).GetComponent<Text> ().text = "Points: " + (pointsLeft - D [newToSet].weaponPoints * multiplier);
 
             GameSound.Cancel.Play ();
 
@@ -183,7 +183,7 @@ public class ModalWindow : MonoBehaviour{
         var _wpn = D [_weaponType];
         var center = HardpointUI.OPERATING_HARDPOINT.isCenter;
 
-        _wpn.enchance ();
+        _wpn.enhance ();
 
         float ffMod = Memory.GAME_MEMORY.fireFrqMod;
 
@@ -192,30 +192,30 @@ public class ModalWindow : MonoBehaviour{
         float beamEffect = ShipLoadout.WEAPONS["Beam"].setupTime - _wpn.setupTime;
 
         string s =  string.Empty;
+        string rateOfFireCapString = string.Empty;
         string patternsCapString = string.Empty;
-        string rateOfFirecapString = string.Empty;
 
         if (_wpn.frqCapReached)
         {
             Trace.trace(_weaponType);
-            patternsCapString = " Cap";
+            rateOfFireCapString = " Cap";
         }
 
         if (_wpn.patternCapReached)
         {
             Trace.trace(_weaponType);
-            rateOfFirecapString = " Cap";
+            patternsCapString = " Cap";
         }
 
         Trace.trace(DPS, 1f/ShipLoadout.WEAPONS[_weaponType].fireFrq);
 
         if (_wpn.weaponType != "Beam") {
             
-            s = "DPS : " + valueFormat(DPS) + effectFormat(FFcap, FFcap, "+", string.Empty, patternsCapString) +
+            s = "DPS : " + valueFormat(DPS) + effectFormat(FFcap, FFcap, "+", string.Empty, rateOfFireCapString) +
             "\nSpeed : " + valueFormat (_wpn.speed) + effectFormat (ffMod, ffMod, "+", string.Empty);
             
             if (_wpn.repeat > 0) {
-                s += "\nCooling : " + valueFormat (_wpn.repeatPatternDelay, " sec") + effectFormat (ffMod, ffMod, "-", string.Empty, " sec" + rateOfFirecapString) +
+                s += "\nCooling : " + valueFormat (_wpn.repeatPatternDelay, " sec") + effectFormat (ffMod, ffMod, "-", string.Empty, " sec" + patternsCapString) +
                 "\nProjectiles : " + valueFormat (_wpn.repeat);
             } else {
                 s += "\nCooling : N/A";

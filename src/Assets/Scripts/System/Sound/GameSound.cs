@@ -84,7 +84,7 @@ public class GameSound : MonoBehaviour
 
     public static AudioSource RepairCompleted { get { return SOUND[35]; } }
 
-    public static AudioSource WeaponsDisbaled { get { return SOUND[36]; } }
+    public static AudioSource WeaponsDisabled { get { return SOUND[36]; } }
 
     private void Awake()
     {
