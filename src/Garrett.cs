@@ -486,7 +486,7 @@ public class Garrett : MonoBehaviour {
 			}
 		}
 
-		if (other.gameObject.tag == "BeamDefence") {
+		if (other.gameObject.tag == CruiserModule.BEAM_DEF_TAG) {
 			Defeat = true;
 		}
 	}

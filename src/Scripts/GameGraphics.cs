@@ -225,9 +225,9 @@ public static class GameGraphics {
 		WEAPON_BEAM = Resources.Load("Prefabs/Weapons/Beam") as GameObject;
 
 		LOADING = Resources.Load("Prefabs/UI/Loading") as GameObject;
-		LOADING_PIT = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/pit") as Sprite;
-		LOADING_MAP = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/star-map") as Sprite;
-		LOADING_SILVA = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/silva") as Sprite;
+		LOADING_PIT = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/pit");
+		LOADING_MAP = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/star-map");
+		LOADING_SILVA = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/silva");
 
 		if(GAME_SOUND == null){ 
 			GAME_SOUND = GameObject.Find("SharedSounds").GetComponent<GameSound>();
@@ -295,15 +295,15 @@ public static class GameGraphics {
 
 
 		
-		SCORES_10 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-10") as Sprite;
-		SCORES_50 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-50") as Sprite;
-		SCORES_70 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-70") as Sprite;
-		SCORES_100 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-100") as Sprite;
-		SCORES_200 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-200") as Sprite;
+		SCORES_10 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-10");
+		SCORES_50 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-50");
+		SCORES_70 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-70");
+		SCORES_100 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-100");
+		SCORES_200 = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/scores-200");
 
-		WAVE_CLEARED = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/state-wave-cleared") as Sprite;
-		AWESOME = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/awesome") as Sprite;
-		BOOM = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/state-boom") as Sprite;
+		WAVE_CLEARED = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/state-wave-cleared");
+		AWESOME = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/awesome");
+		BOOM = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/state-boom");
 		CRUISER_SUCCESS = Resources.Load("Prefabs/Maps/UI_maps/state-success-cruiser") as Texture;
 		CRUISER_FAIL = Resources.Load("Prefabs/Maps/UI_maps/state-fail-cruiser") as Texture;
 		
@@ -327,11 +327,11 @@ public static class GameGraphics {
 		MAT_GREEN = Resources.Load("Prefabs/materials/Green") as Material;
 		MAT_BLACK_TRANSPARENT = Resources.Load("Prefabs/materials/BlackTransaparent") as Material;
 
-		RANK_A = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/A") as Sprite;
-		RANK_B = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/B") as Sprite;
-		RANK_C = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/C") as Sprite;
-		RANK_D = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/D") as Sprite;
-		RANK_S = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/S") as Sprite;
+		RANK_A = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/A");
+		RANK_B = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/B");
+		RANK_C = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/C");
+		RANK_D = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/D");
+		RANK_S = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Ranks/S");
 
 		PS_CHARGE = Resources.Load("Prefabs/Particles/Charge") as GameObject;
 
@@ -376,16 +376,16 @@ public static class GameGraphics {
 
 
 		//WEAPON EXHIBIT
-		ICON_LASER = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/laserUI") as Sprite;
-		PROXY_LASER = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-laser") as Sprite;
-		ICON_PULSE= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/pulseUI") as Sprite;
-		PROXY_PULSE = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-pulse") as Sprite;
-		ICON_ARC = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/arcUI") as Sprite;
-		PROXY_ARC= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-arc") as Sprite;
-		ICON_BEAM = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/beamUI") as Sprite;
-		PROXY_BEAM = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-beam") as Sprite;
-		MOUNT_IND_CENTER= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/loadout-center-ui") as Sprite;
-		MOUNT_IND_SIDES= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/loadout-sides-ui") as Sprite;
+		ICON_LASER = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/laserUI");
+		PROXY_LASER = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-laser");
+		ICON_PULSE= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/pulseUI");
+		PROXY_PULSE = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-pulse");
+		ICON_ARC = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/arcUI");
+		PROXY_ARC= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-arc");
+		ICON_BEAM = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/beamUI");
+		PROXY_BEAM = Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/weapon-beam");
+		MOUNT_IND_CENTER= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/loadout-center-ui");
+		MOUNT_IND_SIDES= Resources.Load<Sprite>("Prefabs/Maps/UI_maps/Loadout/Weapons/loadout-sides-ui");
 
 
 		POINTS_AVAILABLE_TEXT = GameObject.Find("PointsAvailable").GetComponent<TextMesh>();

@@ -494,13 +494,13 @@ public class Ship : MonoBehaviour
 		}
 
 		switch(collectibleType){
-			case "boom":
+			case Collectible.COL_BOOM:
 				collectible = Instantiate(GameGraphics.COLLECTIBLE_BOOM, transform.position, transform.rotation);
 				break;
-			case "restore":
+			case Collectible.COL_RESTORE:
 				collectible = Instantiate(GameGraphics.COLLECTIBLE_RESTORE, transform.position, transform.rotation);
 				break;
-			case "xp":
+			case Collectible.COL_XP:
 				collectible = Instantiate(GameGraphics.COLLECTIBLE_XP, transform.position, transform.rotation);
 				break;
 		}

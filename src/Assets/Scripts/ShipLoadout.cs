@@ -49,19 +49,19 @@ public class ShipLoadout {
         WEAPONS.Add("Laser", new WeaponBallance("Laser", 50));
         WEAPONS.Add("Arc", new WeaponBallance("Arc", 70));
         WEAPONS.Add("Beam", new WeaponBallance("Beam", 90));
-        Focus = new string[]{ "attack focused", "ballance focused", "defence focused" };
+        Focus = new string[]{ ShipBallance.ATTACK_FOCUS, ShipBallance.BALLANCE_FOCUS, ShipBallance.DEFENCE_FOCUS };
     }
 
     public ShipLoadout() {
-        HP = 1;
+        HP = BASE_HP;
     }
 
 	public static int getLoadoutPoints(int _lvl) {
-		return 50 + POINTS_PER_LEVEL * _lvl;
+		return BASE_POINTS + POINTS_PER_LEVEL * _lvl;
 	}
 
 	public static int getHpPointsOver(int _hpAmount) {
-		return (int)(((_hpAmount - 1) * HP_ONE_COST));
+		return (int)((_hpAmount - BASE_HP) * HP_ONE_COST);
 	}
 
 	public static int getFrqPointsOver(float _frq) {
@@ -69,7 +69,7 @@ public class ShipLoadout {
 	}
 
 	public static int getXpAmountForLevel(int _level) {
-		return (int)(XP_BASE_PER_LEVEL * _level + (_level - 1) * 200);
+		return XP_BASE_PER_LEVEL * _level + (_level - 1) * 200;
 	}
 
 	public static WeaponBallance getIndependentWeaponBallance(string _weaponType) {
@@ -83,23 +83,23 @@ public class ShipLoadout {
 	}
 
 	public void getLoadout(int weaponsCount, int _level, string _shipFocus = null, Dictionary<string, WeaponBallance> _Ship_Weapons = null) {
-        Dictionary<string, WeaponBallance> _Weapons = new Dictionary<string, WeaponBallance>();
+        Dictionary<string, WeaponBallance> _Weapons;
 		totalPoints = getLoadoutPoints(_level);
 		xpWorth = XP_BASE * _level;
-		shipFocus = ((!(_shipFocus == null)) ? _shipFocus : Focus[(int)(Random.value * (float)Focus.Length)]);
-		_Weapons = ((_Ship_Weapons != null) ? _Ship_Weapons : cloneWeaponsList());
+		shipFocus = _shipFocus != null ? _shipFocus : Focus[(int)(Random.value * Focus.Length)];
+		_Weapons = _Ship_Weapons != null ? _Ship_Weapons : cloneWeaponsList();
 		WeaponNames = new List<string>(_Weapons.Keys);
 		getPoints();
 		calculateAfford(ref _Weapons);
 		WeaponBallance weaponBallance;
 		if (_Weapons.Count == 0) {
 			weaponBallance = new WeaponBallance(WEAPONS["Pulse"].weaponType, WEAPONS["Pulse"].weaponPoints);
-			weaponBallance.fireFrq = 1.5f + (float)(weaponBallance.weaponPoints - weaponPoints) / 0.0039999997f;
+			weaponBallance.fireFrq = BASE_FIRE_FRQ_ENEMY + (weaponBallance.weaponPoints - weaponPoints) / FRQ_FIRE_ONE_COST;
 			WeaponsOutput.Add(weaponBallance);
 			weaponPoints = 0;
 		}
 		else {
-			weaponBallance = ((_Weapons.Count <= 1) ? _Weapons[WeaponNames[0]] : _Weapons[WeaponNames[Random.Range(0, WeaponNames.Count)]]);
+			weaponBallance = _Weapons.Count <= 1 ? _Weapons[WeaponNames[0]] : _Weapons[WeaponNames[Random.Range(0, WeaponNames.Count)]];
 			int pointsLacking = weaponBallance.weaponPoints * weaponsCount - weaponPoints;
             float baseFireFrq = weaponBallance.forceFireFrq ? weaponBallance.fireFrq : BASE_FIRE_FRQ_ENEMY;
 			float frqFireAdditions = pointsLacking <= 0 ? baseFireFrq : baseFireFrq + pointsLacking * FRQ_FIRE_ONE_COST;
@@ -115,7 +115,7 @@ public class ShipLoadout {
 				weaponPoints -= weaponBallance.weaponPoints;
 			}
 		}
-		HP = 1 + (int)Mathf.Floor(defencePoints / 10);
+		HP = BASE_HP + (int)Mathf.Floor(defencePoints / HP_POINTS);
 		defencePoints -= getHpPointsOver(HP);
 		if (defencePoints < 0) {
 			defencePoints = 0;
@@ -127,14 +127,14 @@ public class ShipLoadout {
 
 	void getPoints() {
 		switch (shipFocus) {
-		case "attack focused":
-			weaponPoints = (int)Mathf.Floor((float)totalPoints * attacking.weapons);
+		case ShipBallance.ATTACK_FOCUS:
+			weaponPoints = (int)Mathf.Floor(totalPoints * attacking.weapons);
 			break;
-		case "ballance focused":
-			weaponPoints = (int)Mathf.Floor((float)totalPoints * ballanced.weapons);
+		case ShipBallance.BALLANCE_FOCUS:
+			weaponPoints = (int)Mathf.Floor(totalPoints * ballanced.weapons);
 			break;
-		case "defence focused":
-			weaponPoints = (int)Mathf.Floor((float)totalPoints * defencive.weapons);
+		case ShipBallance.DEFENCE_FOCUS:
+			weaponPoints = (int)Mathf.Floor(totalPoints * defencive.weapons);
 			break;
 		}
 		defencePoints = totalPoints - weaponPoints;
@@ -143,7 +143,7 @@ public class ShipLoadout {
 	void distributePoints() {
 		int i;
 		int count = WeaponsOutput.Count;
-		float frqdiv = (float)weaponPoints / (float)count * FRQ_FIRE_ONE_COST;
+		float frqdiv = (float)weaponPoints / count * FRQ_FIRE_ONE_COST;
 		int hpGained;
 		if (frqdiv > 0f) {
 			for (i = 0; i < count; i++) {
@@ -172,7 +172,7 @@ public class ShipLoadout {
 			}
 			weaponPoints = 0;
 		}
-		if (defencePoints >= 10) {
+		if (defencePoints >= HP_POINTS) {
 			hpGained = (int)Mathf.Floor(defencePoints / HP_ONE_COST);
 			HP += hpGained;
 			defencePoints = 0;

@@ -30,7 +30,7 @@ public class ArmorUI : MonoBehaviour
 
     public void getArmorUI()
     {
-        armorUIObject = Instantiate(GameGraphics.ARMOR_PREFAB, GameGraphics.CANVAS.transform) as GameObject;
+        armorUIObject = Instantiate(GameGraphics.ARMOR_PREFAB, GameGraphics.CANVAS.transform);
         armorUIparentTrans = armorUIObject.GetComponent<RectTransform>();
         armorUIScale = armorUIObject.transform.GetChild(0).GetComponent<RectTransform>();
     }

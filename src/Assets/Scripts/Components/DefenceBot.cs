@@ -48,19 +48,19 @@ public class DefenceBot : MonoBehaviour {
 	}
 		
 	void OnCollisionEnter(Collision collision) {
-		if(collision.gameObject.tag == "RigidDamage" && killed == false) {
+		if(collision.gameObject.tag == Garrett.RIGID_DAMAGE && killed == false) {
 			GetComponent<Rigidbody>().AddExplosionForce(Random.Range(200f, 250f), transform.position, Random.Range(5f, 6f));
 			Destroy(gameObject, 0.3f);
 			WaveConnect.Units.Remove(gameObject);
 			Defeat = true;
 			speed = 0f;
 			GameGraphics.GAME_STAGE_COMPONENT.scores += 10;
-			GameObject message = Instantiate(GameGraphics.MESSAGE_UI, Camera.main.WorldToScreenPoint(transform.position), GameGraphics.QUATERNION_ZERO, GameGraphics.CANVAS.transform) as GameObject;
+			GameObject message = Instantiate(GameGraphics.MESSAGE_UI, Camera.main.WorldToScreenPoint(transform.position), GameGraphics.QUATERNION_ZERO, GameGraphics.CANVAS.transform);
 			message.GetComponent<FadeAndSlide>().sprite = 10;
 			Memory.GAME_MEMORY.xp += 10;
 			GameGraphics.GAME_STAGE_COMPONENT.heroShipComponent.reflectXP();
 		}
-		if(collision.gameObject.tag == "GRF") {
+		if(collision.gameObject.tag == Garrett.GARRETT_RIGHT_FOOT) {
 			speed = 0f;
 			Attack = false;
 		}

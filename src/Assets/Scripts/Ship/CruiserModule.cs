@@ -124,15 +124,15 @@ public class CruiserModule : Ship {
 		WaveConnect.sb.totalUnits += 3;
 		
 		// ship onboard
-		GameObject go = Object.Instantiate(unit, landinPos.position, shipRot) as GameObject;
+		GameObject go = Instantiate(unit, landinPos.position, shipRot);
 		shipAddon = go.GetComponent<Ship>();
 		shipAddon.bindPoint = landinPos;
 		shipAddon.setLoadout(stage, null, null, true);
 		shipAddon.onDestroyMisc = countDefeated;
 		
 		// beam turrets
-		beam1.setLoadout(stage + 15, "ballance focused", wb, true);
-		beam2.setLoadout(stage + 15, "ballance focused", wb, true);
+		beam1.setLoadout(stage + 15, ShipBallance.BALLANCE_FOCUS, wb, true);
+		beam2.setLoadout(stage + 15, ShipBallance.BALLANCE_FOCUS, wb, true);
 		beam1.armorUI.armorUIObject.SetActive(false);
 		beam2.armorUI.armorUIObject.SetActive(false);
 		beam1.Weapons[0].transform.GetChild(2).gameObject.SetActive(false);
@@ -206,7 +206,7 @@ public class CruiserModule : Ship {
 	}
 	
 	void OnTriggerEnter(Collider other) {
-		if(other.gameObject.tag == "HeroShip") {
+		if(other.gameObject.tag == HeroShip.TAG) {
 			shipAddon.moveUp = true;
 			shipAddon.bindPoint = null;
 			shipAddon.groundObject = false;

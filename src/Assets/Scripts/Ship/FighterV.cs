@@ -37,7 +37,7 @@ public class FighterV : Ship {
 		Addons[PLATES].isFiring = true;
 		for(int i = 0; i < addonsArray.Length; i++) {
 			transform.GetChild(addonsArray[i]).gameObject.SetActive(true);
-			key[i].component.setLoadout(stage, "ballance focused", null, false);
+			key[i].component.setLoadout(stage, ShipBallance.BALLANCE_FOCUS, null, false);
 		}
 		
 		// fly in

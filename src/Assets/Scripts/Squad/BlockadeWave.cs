@@ -33,8 +33,8 @@ public class BlockadeWave : Wave, IWave {
         if (currentUnit < unitsCount) {
             zSpread = Random.value > 0.5 ? 1 : -1;
             zSpread *= Random.Range(0, 2);
-            startPosition.Set(2.5f * currentX - 3.5f, GameGraphics.CURRENT_SPAWN_Y, 16);
-            finalZ = currentRow == 1 ? 5 + zSpread : Units[currentUnit - xRes].GetComponent<Ship>().targetPosition.z + 2.5f + 0.5f;
+            startPosition.Set(BlockShip.SIZE * currentX - 3.5f, GameGraphics.CURRENT_SPAWN_Y, 16);
+            finalZ = currentRow == 1 ? 5 + zSpread : Units[currentUnit - xRes].GetComponent<Ship>().targetPosition.z + BlockShip.SIZE + 0.5f;
             Units.Add(GameObject.Instantiate(GameGraphics.BLOCK_SHIP, startPosition, GameGraphics.QUATERNION_ZERO));
             unitGO = Units[Units.Count - 1];
             bs = unitGO.GetComponent<BlockShip>();
@@ -43,9 +43,9 @@ public class BlockadeWave : Wave, IWave {
             bs.setLoadout(sb.level, ShipBallance.DEFENCE_FOCUS, null, true);
             bs.flyIn = true;
             if (currentX == normalPos || currentX == normalPos + 1) {
-                bs.Type = "normal";
+                bs.Type = BlockShip.NORMAL;
             } else {
-                bs.Type = Random.value > 0.5f ? "immune" : "hard";
+                bs.Type = Random.value > 0.5f ? BlockShip.IMMUNE : BlockShip.HARD;
             }     
             currentUnit++;
             currentX++;

@@ -20,7 +20,7 @@ public class ChasingWave : Wave {
         GameGraphics.GAME_STAGE_COMPONENT.lanesCounter.gameObject.SetActive(true);
         GameGraphics.GAME_STAGE_COMPONENT.lanesCounter.text = unitsDefeated + " / " + countToPass;
         for (int i = 0; i < Grid.Count; i++) {
-			lane = (GameObject)GameObject.Instantiate(GameGraphics.SPEED_LANE);
+			lane = GameObject.Instantiate(GameGraphics.SPEED_LANE);
 			lane.transform.position = Grid[i] + pos + offset;
 			TextMesh textMesh = lane.transform.GetChild(0).gameObject.GetComponent<TextMesh>();
 			textMesh.text = (Grid.Count - i).ToString();

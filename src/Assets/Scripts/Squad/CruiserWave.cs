@@ -50,7 +50,7 @@ public class CruiserWave : Wave, IWave
             doneTriggered = true;
 
             GameGraphics.GAME_STAGE_COMPONENT.fade.image.color = new Color(0, 0, 0, 0);
-            GameGraphics.GAME_STAGE_COMPONENT.fade.fadeDirection = "in";
+            GameGraphics.GAME_STAGE_COMPONENT.fade.fadeDirection = BlackFade.IN;
             GameGraphics.GAME_STAGE_COMPONENT.heroShipComponent.mouseEnabled = false;
             Invoke("commandHeroShipLand", 1);
         }
@@ -262,7 +262,7 @@ public class CruiserWave : Wave, IWave
         GameGraphics.GAME_STAGE_COMPONENT.heroShipComponent.groundObject = true;
         GameGraphics.GAME_STAGE_COMPONENT.heroShipComponent.startEngines = false;
 
-        garrettPoint = lastBlock.transform.Find("GarrettPoint").position;
+        garrettPoint = lastBlock.transform.Find(CruiserModule.GARRETT_POINT).position;
         cruiserDefence = lastBlock.gameObject.AddComponent<CruiserDefence>();
         cruiserDefence.Directions = Directions;
         cruiserDefence.initWave(sb);
@@ -300,7 +300,7 @@ public class CruiserWave : Wave, IWave
         GameGraphics.MAIN_CAMERA.zoomLimit = 1.5f;
         GameGraphics.MAIN_CAMERA.zoomToTarget = true;
 
-        GameGraphics.GAME_STAGE_COMPONENT.fade.fadeDirection = "out";
+        GameGraphics.GAME_STAGE_COMPONENT.fade.fadeDirection = BlackFade.OUT;
         GameSound.Engine.Stop();
 
         Invoke("switchCamera", 1);      
@@ -314,7 +314,7 @@ public class CruiserWave : Wave, IWave
         int startBlockIndex = Units.Count - 1;
 
         lastBlock = Units[startBlockIndex].GetComponent<CruiserModule>();
-        garrettPoint = lastBlock.transform.Find("GarrettPoint").position;
+        garrettPoint = lastBlock.transform.Find(CruiserModule.GARRETT_POINT).position;
         doorPos = lastBlock.doorL.gameObject.transform.position;
         Directions = new List<Direction>();
 
@@ -354,7 +354,7 @@ public class CruiserWave : Wave, IWave
         directionPoint.Set(doorPos.x, floor, module.transform.position.z);
         addDirection(isAggressive, (!isAggressive));
 
-        directionPoint.Set(module.transform.Find("GarrettPoint").position.x, floor, module.transform.position.z);
+        directionPoint.Set(module.transform.Find(CruiserModule.GARRETT_POINT).position.x, floor, module.transform.position.z);
         addDirection(isAggressive, (!isAggressive));
        
         Destroy(addons);
@@ -392,7 +392,7 @@ public class CruiserWave : Wave, IWave
 
         for (int i = 0; i < addonsCount; i++)
         {
-            result[i]                               = addons.transform.GetChild((int)(Mathf.RoundToInt(Random.value * (addons.transform.childCount - 1))));
+            result[i]                               = addons.transform.GetChild(Mathf.RoundToInt(Random.value * (addons.transform.childCount - 1)));
             result[i].parent                        = rootTrans;
         }
 

@@ -83,9 +83,9 @@ public class Squad : MonoBehaviour
         }
 
         waveType                        = sb.WavesPool.Length > 1 ? sb.WavesPool[(int)(sb.WavesPool.Length * Random.value)]: sb.WavesPool[0];
-        if (waveType == "RushWave")
+        if (waveType == Wave.RUSH_WAVE)
         {
-            currentWave                 = gameObject.GetComponent<RushWave>() as Wave;
+            currentWave                 = gameObject.GetComponent<RushWave>();
             RushWave wave               = currentWave as RushWave;
             wave.initWave(sb);
             if (sb.waveCounter == sb.wavesNumber - 1)
@@ -96,9 +96,9 @@ public class Squad : MonoBehaviour
             sb.totalUnits               += wave.unitsCount;
         }
 
-        if (waveType == "TacticalWave")
+        if (waveType == Wave.TACTICAL_WAVE)
         {
-            currentWave                 = gameObject.GetComponent<TacticalWave>() as Wave;
+            currentWave                 = gameObject.GetComponent<TacticalWave>();
             TacticalWave wave           = currentWave as TacticalWave;
             wave.initWave(sb);
             if (sb.waveCounter == sb.wavesNumber - 1)
@@ -109,9 +109,9 @@ public class Squad : MonoBehaviour
             sb.totalUnits               += wave.unitsCount;
         }
 
-        if (waveType == "BlockadeWave")
+        if (waveType == Wave.BLOCKADE_WAVE)
         {
-            currentWave                 = gameObject.GetComponent<BlockadeWave>() as Wave;
+            currentWave                 = gameObject.GetComponent<BlockadeWave>();
             BlockadeWave wave           = currentWave as BlockadeWave;
             if (sb.waveCounter == sb.wavesNumber - 1)
             {
@@ -121,9 +121,9 @@ public class Squad : MonoBehaviour
             sb.totalUnits               += wave.unitsCount;
         }
 
-        if (waveType == "CruiserWave")
+        if (waveType == Wave.CRUISER_WAVE)
         {
-            currentWave                 = gameObject.GetComponent<CruiserWave>() as Wave;
+            currentWave                 = gameObject.GetComponent<CruiserWave>();
             CruiserWave wave            = currentWave as CruiserWave;
             wave.initWave(sb);
         }

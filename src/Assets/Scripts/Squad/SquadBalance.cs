@@ -11,10 +11,10 @@ public static class SquadBalance
     static SquadBalance()
     {
         Squads = new List<SquadBalanceItem>();
-        Squads.Add(new SquadBalanceItem(20, 1, 1, 3, 3, 3, 3, 0.5f, 5.0f, new string[] { Ship.FIGHTER_I }, new string[] { "RushWave", "TacticalWave" }, 1, null, true, 1));
-        Squads.Add(new SquadBalanceItem(20, 2, 3, 3, 3, 3, 3, 0.5f, 4f, new string[] { Ship.FIGHTER_I}, new string[] { "RushWave", "TacticalWave" }, 1, Ship.FIGHTER_V, false, 30));
-        Squads.Add(new SquadBalanceItem(10, 3, 6, 3, 3, 3, 3, 0.5f, 4f, new string[] { Ship.FIGHTER_I }, new string[] { "BlockadeWave", "RushWave" }, 2, null, true, 1));
-        Squads.Add(new SquadBalanceItem(1, 3, 3, 3, 3, 3, 3, 2.5f, 18f, new string[] { Ship.FIGHTER_I }, new string[] { "CruiserWave" }, 2, null, true, 1));
+        Squads.Add(new SquadBalanceItem(20, 1, 1, 3, 3, 3, 3, 0.5f, 5.0f, new string[] { Ship.FIGHTER_I }, new string[] { Wave.RUSH_WAVE, Wave.TACTICAL_WAVE }, 1, null, true, 1));
+        Squads.Add(new SquadBalanceItem(20, 2, 3, 3, 3, 3, 3, 0.5f, 4f, new string[] { Ship.FIGHTER_I}, new string[] { Wave.RUSH_WAVE, Wave.TACTICAL_WAVE }, 1, Ship.FIGHTER_V, false, 30));
+        Squads.Add(new SquadBalanceItem(10, 3, 6, 3, 3, 3, 3, 0.5f, 4f, new string[] { Ship.FIGHTER_I }, new string[] { Wave.BLOCKADE_WAVE, Wave.RUSH_WAVE }, 2, null, true, 1));
+        Squads.Add(new SquadBalanceItem(1, 3, 3, 3, 3, 3, 3, 2.5f, 18f, new string[] { Ship.FIGHTER_I }, new string[] { Wave.CRUISER_WAVE }, 2, null, true, 1));
     }
 }
 

@@ -154,7 +154,7 @@ public class Wave : MonoBehaviour
 			if (ship.ramInd != null) { 
 				ship.ramInd.SetActive (show);
 			} else {// no ram indicator: cancel flying out
-				CancelInvoke ("castFlyOut");
+				CancelInvoke (CAST_RAM);
 			}
 			if (_queenSquad != null) {
 				_queenSquad.commandSquadPause (active, show);
@@ -191,7 +191,7 @@ public class Wave : MonoBehaviour
 		if (Units.Count != 0) {
 			Ship unit = Units [0].GetComponent<Ship> (); // headmost unit
 			if (!isChasing && unit.ramInd == null) { // when penetrating squad position there is no ram indicator, so to avoid stuff in front
-				unit.ramInd = Instantiate (GameGraphics.RAM_INDICATOR) as GameObject;
+				unit.ramInd = Instantiate (GameGraphics.RAM_INDICATOR);
 				unit.ramInd.GetComponent<AlphaPulseMat> ().Animate = true;
 			}
 		}	

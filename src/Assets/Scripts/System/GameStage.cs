@@ -58,7 +58,7 @@ public class GameStage : MonoBehaviour {
 			GameObject getHim = GameObject.FindGameObjectWithTag ("GetHim");
 
 			resurrectionUI.active = value;
-			fade.fadeDirection = "out";
+			fade.fadeDirection = BlackFade.OUT;
 			if (value) {
 				squadLink.commandSquadPause (false, false);
 				GameGraphics.TERRAIN.stopTerrain (true);
@@ -160,8 +160,8 @@ public class GameStage : MonoBehaviour {
 	private void Update () {
 		if (playLight) {
 			lightComponent.intensity = Mathf.PingPong (-Time.time * 30, 10);
-			if (lightComponent.intensity < 2.57f) {
-				lightComponent.intensity = 2.57f;
+			if (lightComponent.intensity < GameGraphics.MAIN_LIGHT_I) {
+				lightComponent.intensity = GameGraphics.MAIN_LIGHT_I;
 				playLight = false;
 			}
 		}

@@ -49,7 +49,7 @@ public class LoadoutMisc : MonoBehaviour {
 
 
 		// BlackFade (fade out)
-		bf.fadeDirection = "out";
+		bf.fadeDirection = BlackFade.OUT;
 		bf.destroy = true;
 
 		// Hero ship loadout
@@ -140,7 +140,7 @@ public class LoadoutMisc : MonoBehaviour {
 	}
 
 	private void changeFireRate(PlusMinus but){
-		frqMod = frqMod + 0.02f * but.direction;
+		frqMod = frqMod + ShipLoadout.FRQ_FIRE_INCREMENT * but.direction;
 		reflectFireRate();
 		reflectArmor();
 	}
@@ -149,7 +149,7 @@ public class LoadoutMisc : MonoBehaviour {
 		
 		// We want the player at least to have armor 1.
 		armorMinus.enable = (armor > 1);
-		armorPlus.enable = (pointsLoaded + 10 <= loadoutPoints);
+		armorPlus.enable = (pointsLoaded + ShipLoadout.HP_POINTS <= loadoutPoints);
 
 	}
 

@@ -23,16 +23,16 @@ public class StartStage : MonoBehaviour
 		heroShipComponent.targetPosition = new Vector3(0f, heroShipComponent.moveUpY, 6f);
 		heroShipComponent.moveUp = true;
 		heroShipComponent.forwardSpeed = 25f;
-		heroShipComponent.interruptRotation = Quaternion.Euler(base.transform.rotation.x - (float)GameGraphics.INTERUPTION_ROTATION * 0.1f, 0f, base.transform.rotation.z - (float)GameGraphics.INTERUPTION_ROTATION * 0.1f);
+		heroShipComponent.interruptRotation = Quaternion.Euler(base.transform.rotation.x - GameGraphics.INTERUPTION_ROTATION * 0.1f, 0f, base.transform.rotation.z - GameGraphics.INTERUPTION_ROTATION * 0.1f);
 		heroShipComponent.blockStartFire = true;
 		heroShipComponent.interrupt();
 		GameGraphics.LOADOUT_MISC.dustBelow.Play();
 		GameGraphics.MAIN_CAMERA.shakeFor(0.15f, 0.05f);
-		GameGraphics.CANVAS.SetActive(value: false);
-		GameGraphics.POINTS_AVAILABLE_TEXT.gameObject.SetActive(value: false);
-		GameGraphics.POINTS_LOADED_TEXT.gameObject.SetActive(value: false);
-		GameObject.Find("PointsAvailableText").SetActive(value: false);
-		GameObject.Find("PointsLoadedText").SetActive(value: false);
+		GameGraphics.CANVAS.SetActive(false);
+		GameGraphics.POINTS_AVAILABLE_TEXT.gameObject.SetActive(false);
+		GameGraphics.POINTS_LOADED_TEXT.gameObject.SetActive(false);
+		GameObject.Find("PointsAvailableText").SetActive(false);
+		GameObject.Find("PointsLoadedText").SetActive(false);
 		GameSound.Install.Play();
 		Invoke("engines", 0.3f);
 	}

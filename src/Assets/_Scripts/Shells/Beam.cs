@@ -46,7 +46,7 @@ public class Beam : Shell
 		{
 			switcher = value;
 			speed *= -1f;
-			Invoke("fireBeamAction", muteTime);
+			Invoke(FIRE_BEAM, muteTime);
 		}
 	}
 
@@ -92,7 +92,7 @@ public class Beam : Shell
 	{
 		muteTime = _muteTime;
 		father = _father;
-		Invoke("fireBeamAction", _time);
+		Invoke(FIRE_BEAM, _time);
 	}
 
 	private void fireBeamAction()
@@ -119,7 +119,7 @@ public class Beam : Shell
 
 	private void OnDestroy()
 	{
-		CancelInvoke("fireBeamAction");
+		CancelInvoke(FIRE_BEAM);
 		GameSound.BeamShot.Stop();
 	}
 }

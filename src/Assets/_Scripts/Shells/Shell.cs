@@ -49,7 +49,7 @@ public class Shell : MonoBehaviour
 			}
 			else if (ship.isField)
 			{
-				ship.fieldFx.SetActive(value: true);
+				ship.fieldFx.SetActive(true);
 			}
 		}
 		if (vsShell && shell.destroyOnCollision)

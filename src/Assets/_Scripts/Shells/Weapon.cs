@@ -91,9 +91,9 @@ public class Weapon : MonoBehaviour
 		customLaunch = _customlaunch;
 		if (!_wb.forceFireFrq)
 		{
-			if (_wb.fireFrq < 0.1f)
+			if (_wb.fireFrq < WeaponBallance.FRQ_LIMIT)
 			{
-				_wb.fireFrq = 0.1f;
+				_wb.fireFrq = WeaponBallance.FRQ_LIMIT;
 			}
 			if (_wb.repeatPatternDelay != 0f && _wb.repeatPatternDelay < 0.1f)
 			{
@@ -173,7 +173,7 @@ public class Weapon : MonoBehaviour
 			shellComponent.father = shellPoint;
 			fireFeedback.play();
 			GameSound.MusicBox(shellPoint.parent.GetComponent<Weapon>().weaponBalance.soundId);
-			if (weaponBalance.weaponType == "Beam")
+			if (weaponBalance.weaponType == BEAM)
 			{
 				shellInstance.GetComponent<Beam>().setBeam(weaponBalance.setupTime, weaponBalance.muteTime, base.transform);
 			}

@@ -126,14 +126,14 @@ public class WeaponBallance
 		{
 			speed = 0f;
 		}
-		if (fireFrq < 0.1f)
+		if (fireFrq < FRQ_LIMIT)
 		{
-			fireFrq = 0.1f;
+			fireFrq = FRQ_LIMIT;
 			frqCapReached = true;
 		}
-		if (repeatPatternDelay < 0.2f)
+		if (repeatPatternDelay < PATTERN_DELAY_LIMIT)
 		{
-			repeatPatternDelay = 0.2f;
+			repeatPatternDelay = PATTERN_DELAY_LIMIT;
 			patternCapReached = true;
 		}
 	}

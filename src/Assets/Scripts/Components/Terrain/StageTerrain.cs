@@ -51,7 +51,7 @@ public class StageTerrain : MonoBehaviour
         cavePatch = Resources.Load(GameGraphics.TERRAIN_PATCH_SILVA_CAVE_1) as GameObject;
 
         triggerWall = Resources.Load(GameGraphics.STAGE_TRIGGER) as GameObject;
-        generationTrigger = Instantiate(GameGraphics.TERRAIN_GENERATION_TRIGGER, terrainContainer.transform) as GameObject;
+        generationTrigger = Instantiate(GameGraphics.TERRAIN_GENERATION_TRIGGER, terrainContainer.transform);
         
         patchLength = Patches[0].GetComponent<Renderer>().bounds.size.z - 0.01f;
     }
@@ -117,7 +117,7 @@ public class StageTerrain : MonoBehaviour
             for (int i = 0; i < GroundTerrain.Length; i++)
             {
                 GroundDefences gd = GroundTerrain[i].GetComponent<GroundDefences>();
-                GameObject tile = Instantiate(Patch, terrainContainer.transform) as GameObject;
+                GameObject tile = Instantiate(Patch, terrainContainer.transform);
                 tile.transform.position = GroundTerrain[i].transform.position;
                 tile.transform.rotation = GroundTerrain[i].transform.rotation;
 
@@ -139,10 +139,10 @@ public class StageTerrain : MonoBehaviour
         if (!isFirstPatchArray && !stopGenerateGround) startFrom = Random.value >= 0.5f ? 3 : 0;
         if ((startFrom != 0) && (!isFirstPatchArray))
         {
-            caveEnter = Instantiate(triggerWall, terrainContainer.transform) as GameObject;
+            caveEnter = Instantiate(triggerWall, terrainContainer.transform);
             caveEnter.GetComponent<TerrainTrigger>().switcher = true;
 
-            caveExit = Instantiate(triggerWall, terrainContainer.transform) as GameObject;
+            caveExit = Instantiate(triggerWall, terrainContainer.transform);
             caveExit.GetComponent<TerrainTrigger>().switcher = false;
 
             caveEnter.transform.position =
@@ -184,7 +184,7 @@ public class StageTerrain : MonoBehaviour
         {
             patch = groundDefence ? cavePatch : Patch;
 
-            p = Instantiate(patch, terrainContainer.transform) as GameObject;
+            p = Instantiate(patch, terrainContainer.transform);
             v.Set(0f, -7.16f, patchLength * terrainCounter + terrainContainer.transform.position.z);
             p.transform.position = v;
 

@@ -17,7 +17,7 @@ public class TerrainTrigger : MonoBehaviour
                 GameGraphics.GAME_STAGE_COMPONENT.heroShipComponent.moveDown = true;
 
                 GameGraphics.GAME_STAGE_COMPONENT.squadLink.currentWave.commandWaveAttitude(false);
-                GameGraphics.CURRENT_SPAWN_Y = -3.5f;
+                GameGraphics.CURRENT_SPAWN_Y = GameGraphics.HERO_SHIP_Y_1ST_PERSON;
                 GameEvents.onWaveFinished -= GameGraphics.GAME_STAGE_COMPONENT.squadLink.throwWave;
 
                 RenderSettings.fog = true;
