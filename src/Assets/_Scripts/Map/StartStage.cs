@@ -8,7 +8,7 @@ public class StartStage : MonoBehaviour
 
 	private void Awake()
 	{
-		base.gameObject.GetComponent<Button>().onClick.AddListener(prepareStage);
+		gameObject.GetComponent<Button>().onClick.AddListener(prepareStage);
 	}
 
 	private void prepareStage()
@@ -23,7 +23,7 @@ public class StartStage : MonoBehaviour
 		heroShipComponent.targetPosition = new Vector3(0f, heroShipComponent.moveUpY, 6f);
 		heroShipComponent.moveUp = true;
 		heroShipComponent.forwardSpeed = 25f;
-		heroShipComponent.interruptRotation = Quaternion.Euler(base.transform.rotation.x - GameGraphics.INTERUPTION_ROTATION * 0.1f, 0f, base.transform.rotation.z - GameGraphics.INTERUPTION_ROTATION * 0.1f);
+		heroShipComponent.interruptRotation = Quaternion.Euler(transform.rotation.x - GameGraphics.INTERUPTION_ROTATION * 0.1f, 0f, transform.rotation.z - GameGraphics.INTERUPTION_ROTATION * 0.1f);
 		heroShipComponent.blockStartFire = true;
 		heroShipComponent.interrupt();
 		GameGraphics.LOADOUT_MISC.dustBelow.Play();

@@ -28,7 +28,7 @@ public class AlphaPulseLineParticle : MonoBehaviour
 				m.SetColor("_TintColor", c);
 				if (destroy)
 				{
-					Object.Destroy(base.gameObject);
+					Destroy(gameObject);
 				}
 			}
 		}

@@ -23,7 +23,7 @@ public class AlphaPulseMat : MonoBehaviour
 			animate = value;
 			if (value && destroyTime > 0f)
 			{
-				Object.Destroy(base.gameObject, destroyTime);
+				Destroy(gameObject, destroyTime);
 			}
 		}
 	}

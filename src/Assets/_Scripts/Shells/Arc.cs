@@ -4,7 +4,7 @@ public class Arc : Shell
 {
 	private void Update()
 	{
-		base.transform.Rotate(0f, 0f, 0.3f);
-		base.transform.position = father.position;
+		transform.Rotate(0f, 0f, 0.3f);
+		transform.position = father.position;
 	}
 }

@@ -59,10 +59,10 @@ public class Beam : Shell
 		}
 		beamScale = new Vector3(0f, 0f, BEAM_LENGTH);
 		destroyOnCollision = false;
-		base.transform.localScale = beamScale;
+		transform.localScale = beamScale;
 		col = GetComponent<BoxCollider>();
 		mesh = GetComponent<MeshRenderer>();
-		ramInd = Object.Instantiate(GameGraphics.RAM_INDICATOR);
+		ramInd = Instantiate(GameGraphics.RAM_INDICATOR);
 		ramIndAlpha = ramInd.GetComponent<AlphaPulseMat>();
 		ramIndAlpha.destroyTime = 2.5f;
 		ramIndAlpha.Animate = true;
@@ -72,16 +72,16 @@ public class Beam : Shell
 	{
 		if (father == null)
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			return;
 		}
 		if (fireBeam)
 		{
 			beamScale += speed;
 			beamScale.Set(Mathf.Clamp(beamScale.x, 0f, BEAM_SCALE), Mathf.Clamp(beamScale.z, 0f, BEAM_SCALE), BEAM_LENGTH);
-			base.transform.localScale = beamScale;
+			transform.localScale = beamScale;
 		}
-		base.transform.position = father.position;
+		transform.position = father.position;
 		if (ramInd != null)
 		{
 			ramInd.transform.position = father.position + fatherShip.ramOffset;

@@ -14,11 +14,11 @@ public class BeamDefence : MonoBehaviour
 	{
 		if (animate)
 		{
-			currentPos.Set(Mathf.PingPong(Time.time * Time.deltaTime * 2f, 1.326f), base.transform.position.y, base.transform.position.z);
+			currentPos.Set(Mathf.PingPong(Time.time * Time.deltaTime * 2f, 1.326f), transform.position.y, transform.position.z);
 		}
 		if (GameGraphics.GAME_STAGE_COMPONENT.GarrettComponent != null)
 		{
-			distance = Vector3.Distance(base.transform.position, GameGraphics.GAME_STAGE_COMPONENT.Garrett.transform.position);
+			distance = Vector3.Distance(transform.position, GameGraphics.GAME_STAGE_COMPONENT.Garrett.transform.position);
 			if (distance < 3f && !isZoomTriggered)
 			{
 				isZoomTriggered = true;

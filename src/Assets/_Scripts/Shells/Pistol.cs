@@ -15,8 +15,8 @@ public class Pistol : MonoBehaviour
 	private void Awake()
 	{
 		range = 3;
-		shell = base.transform.GetChild(0).gameObject.GetComponent<LineRenderer>();
-		feedback = base.transform.GetChild(1).gameObject.GetComponent<ShowAndFade>();
+		shell = transform.GetChild(0).gameObject.GetComponent<LineRenderer>();
+		feedback = transform.GetChild(1).gameObject.GetComponent<ShowAndFade>();
 		shellCollider = shell.GetComponent<BoxCollider>();
 	}
 

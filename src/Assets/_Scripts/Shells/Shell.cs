@@ -54,15 +54,15 @@ public class Shell : MonoBehaviour
 		}
 		if (vsShell && shell.destroyOnCollision)
 		{
-			Object.Destroy(collidingObj);
+			Destroy(collidingObj);
 		}
 		if (vsShip || vsShell)
 		{
-			impact = Object.Instantiate(GameStage.psImpact, base.transform.position, collidingObj.transform.rotation);
-			Object.Destroy(impact, 2f);
+			impact = Instantiate(GameStage.psImpact, transform.position, collidingObj.transform.rotation);
+			Destroy(impact, 2f);
 			if (destroyOnCollision)
 			{
-				Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 			}
 			GameSound.Impact.Play();
 		}

@@ -65,22 +65,22 @@ public class Weapon : MonoBehaviour
 
 	private void Awake()
 	{
-		rootCollider = base.transform.root.GetComponent<Collider>();
-		fireFeedback = base.transform.GetChild(1).GetComponent<ShowAndFade>();
-		base.gameObject.layer = 2;
+		rootCollider = transform.root.GetComponent<Collider>();
+		fireFeedback = transform.GetChild(1).GetComponent<ShowAndFade>();
+		gameObject.layer = 2;
 	}
 
 	private void Start()
 	{
-		shellPoint = base.transform.GetChild(0).transform;
+		shellPoint = transform.GetChild(0).transform;
 	}
 
 	private void Update()
 	{
 		if (trackTarget && GameGraphics.GAME_STAGE_COMPONENT.heroShip != null)
 		{
-			trackAngle = Quaternion.LookRotation(GameGraphics.GAME_STAGE_COMPONENT.heroShip.transform.position - base.gameObject.transform.position);
-			base.gameObject.transform.rotation = Quaternion.Slerp(base.gameObject.transform.rotation, trackAngle, trackSpeed * Time.deltaTime);
+			trackAngle = Quaternion.LookRotation(GameGraphics.GAME_STAGE_COMPONENT.heroShip.transform.position - gameObject.transform.position);
+			gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, trackAngle, trackSpeed * Time.deltaTime);
 		}
 	}
 
@@ -127,7 +127,7 @@ public class Weapon : MonoBehaviour
 					vectorPulse.m = fireVector.material;
 					vectorPulse.c = fireVector.material.GetColor("_TintColor");
 					vectorPulse.destroy = false;
-					charge = Object.Instantiate(GameGraphics.PS_CHARGE, fireVector.transform);
+					charge = Instantiate(GameGraphics.PS_CHARGE, fireVector.transform);
 					chargeParticles = charge.GetComponent<ParticleSystem>();
 				}
 				InvokeRepeating(CAST_VECTOR, startFireDelay - VECTOR_CASTING_THRESHOLD, weaponBalance.fireFrq);
@@ -166,7 +166,7 @@ public class Weapon : MonoBehaviour
 				fireVector.enabled = false;
 				vectorPulse.Animate = false;
 			}
-			shellInstance = Object.Instantiate(shell, shellPoint.position, shellPoint.rotation);
+			shellInstance = Instantiate(shell, shellPoint.position, shellPoint.rotation);
 			Shell shellComponent = shellInstance.GetComponent<Shell>();
 			shellInstance.GetComponent<Rigidbody>().velocity = shellPoint.forward * weaponBalance.speed;
 			shellComponent.isEnemy = isEnemy;
@@ -175,7 +175,7 @@ public class Weapon : MonoBehaviour
 			GameSound.MusicBox(shellPoint.parent.GetComponent<Weapon>().weaponBalance.soundId);
 			if (weaponBalance.weaponType == BEAM)
 			{
-				shellInstance.GetComponent<Beam>().setBeam(weaponBalance.setupTime, weaponBalance.muteTime, base.transform);
+				shellInstance.GetComponent<Beam>().setBeam(weaponBalance.setupTime, weaponBalance.muteTime, transform);
 			}
 		}
 		if (rootCollider != null)
@@ -196,6 +196,6 @@ public class Weapon : MonoBehaviour
 				}
 			}
 		}
-		Object.Destroy(shellInstance, weaponBalance.life);
+		Destroy(shellInstance, weaponBalance.life);
 	}
 }
