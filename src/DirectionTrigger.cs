@@ -1,10 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.PostProcessing;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 
 public class DirectionTrigger : MonoBehaviour {

@@ -1,11 +1,6 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.PostProcessing;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class Garrett : MonoBehaviour {
@@ -442,9 +437,9 @@ public class Garrett : MonoBehaviour {
 					
 				GameObject message = Instantiate (GameGraphics.MESSAGE_UI,Camera.main.WorldToScreenPoint(currentDirection.transform.position),GameGraphics.QUATERNION_ZERO, GameGraphics.CANVAS.transform);
 
-				message.GetComponent<FadeAndSlide> ().sprite = 70;
+				message.GetComponent<FadeAndSlide> ().sprite = Direction.scoresWorth;
 
-				GameGraphics.GAME_STAGE_COMPONENT.scores += 70;
+				GameGraphics.GAME_STAGE_COMPONENT.scores += Direction.scoresWorth;
 
 					WaveConnect.initTimer ();
 					WaveConnect.currentPoint++;

@@ -1,11 +1,4 @@
-using System;
 using UnityEngine;
-using UnityEngine.Assertions;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.PostProcessing;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 public class StarMapCamera : MonoBehaviour {
 

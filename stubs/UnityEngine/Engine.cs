@@ -153,10 +153,3 @@ namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }
-
-namespace UnityEngine.Assertions
-{
-    public static class Assert
-    {
-    }
-}

@@ -3,11 +3,11 @@ using UnityEngine.SceneManagement;
 
 public class CloseMap : MonoBehaviour
 {
-    ZoomToPlanet silva;
+    ZoomToPlanet zoomedPlanet;
 
     void Awake()
     {
-        silva = GameObject.Find("Silva").GetComponent<ZoomToPlanet>();
+        zoomedPlanet = GameObject.Find("Silva").GetComponent<ZoomToPlanet>();
         gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(loadMap);
     }
 
@@ -18,14 +18,14 @@ public class CloseMap : MonoBehaviour
             switch (value)
             {
                 case 1:
-                    gameObject.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(silva.zoomOperation);
+                    gameObject.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(zoomedPlanet.zoomOperation);
                     gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(loadMap);
                 break;
 
                 case 2:
-                    silva = Camera.main.GetComponent<StarMapCamera>().lookAtTarget.GetComponent<ZoomToPlanet>();
+                    zoomedPlanet = Camera.main.GetComponent<StarMapCamera>().lookAtTarget.GetComponent<ZoomToPlanet>();
                     gameObject.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(loadMap);
-                    gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(silva.zoomOperation);
+                    gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(zoomedPlanet.zoomOperation);
                 break;
             }
         }

@@ -8,7 +8,7 @@ public class PlusMinus: MonoBehaviour, IPointerDownHandler, IPointerUpHandler{
     public Change onChange;
 
 	private Button but;
-	private Image raw;
+	private Image image;
 
     public int direction = 1;
 
@@ -20,7 +20,7 @@ public class PlusMinus: MonoBehaviour, IPointerDownHandler, IPointerUpHandler{
                 ? new Color( 1,   1,   1,  0.3f )
                 : new Color( 1,   1,   1       );
 
-            raw.color = alpha;
+            image.color = alpha;
             but.enabled = value;
         }
     }
@@ -28,7 +28,7 @@ public class PlusMinus: MonoBehaviour, IPointerDownHandler, IPointerUpHandler{
 	void Awake () {
 
 		but = GetComponent<Button> ();
-		raw = GetComponent<Image> ();
+		image = GetComponent<Image> ();
 
 		but.onClick.AddListener (changeValue);
 	}
