@@ -29,18 +29,18 @@ public class Squad : MonoBehaviour
 
     public static bool isRatingImproved(string r, string old)
     {
-        bool b1 = old == string.Empty;
-        bool b2 = old == "B";
-        bool b3 = old == "C";
-        bool b4 = old == "D";
+        bool wasUnrated = old == string.Empty;
+        bool wasB = old == "B";
+        bool wasC = old == "C";
+        bool wasD = old == "D";
 
-        if (r == "S" || b1)
+        if (r == "S" || wasUnrated)
             return true;
-        if (r == "A" && (b2 || b3 || b4))
+        if (r == "A" && (wasB || wasC || wasD))
             return true;
-        if (r == "B" && (b3 || b4))
+        if (r == "B" && (wasC || wasD))
             return true;
-        if (r == "C" && b4)
+        if (r == "C" && wasD)
             return true;
 
         return false;
