@@ -172,7 +172,7 @@ public class ShipLoadout {
 			}
 			weaponPoints = 0;
 		}
-		if (defencePoints >= HP_POINTS) {
+		if (defencePoints >= HP_ONE_COST) {
 			hpGained = (int)Mathf.Floor(defencePoints / HP_ONE_COST);
 			HP += hpGained;
 			defencePoints = 0;
