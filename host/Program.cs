@@ -34,6 +34,7 @@ public static class Program
         GameObject target = w.Length > 1 ? Resolve(w[1]) : null;
         bool needsTarget = w[0] != "wait" && !(w[0] == "show" && w.Length == 1);
         if (needsTarget && target == null) { Console.WriteLine("no object " + (w.Length > 1 ? w[1] : "")); return; }
+        if (w.Length < (w[0] == "drag" ? 4 : w[0] == "send" ? 3 : w[0] == "wait" ? 2 : 1)) { Console.WriteLine("missing words after " + w[0]); return; }
         switch (w[0])
         {
             case "click": StandIn.Click(target); break;

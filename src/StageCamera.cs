@@ -199,6 +199,9 @@ public class StageCamera : MonoBehaviour {
 	{
 		if (this != null)
 		{
+			if (!shake) {
+				oldPos = transform.position;
+			}
 			this.shake = true;
 			shakeStrength = strength;
 			Handheld.Vibrate ();
@@ -231,5 +234,6 @@ public class StageCamera : MonoBehaviour {
 	void dismissShake()
 	{
 		shake = false;
+		transform.position = oldPos;
 	}
 }

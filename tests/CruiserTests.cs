@@ -76,4 +76,17 @@ public class CruiserRulesTests : InProcess
         Assert.True(garrett.Defeat);
         Assert.True(GameGraphics.STATE_FAIL.activeSelf);
     }
+
+    [Fact]
+    public void AThinBeamLeavesTheCruisersBeamsTheirWidth()
+    {
+        CruiserModule module = Cruiser().Units[0].GetComponent<CruiserModule>();
+        Weapon thin = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Weapons/Beam"), hero.WeaponPoints[0]).GetComponent<Weapon>();
+        Put(thin.shell, Vector3.zero).GetComponent<Beam>().setBeam(0f, 2f, thin.transform);
+        Wait(0.1f);
+        Beam wide = Put(thin.shell, Vector3.zero).GetComponent<Beam>();
+        wide.setBeam(0f, 2f, module.beam1.Weapons[0].transform);
+        Wait(1f);
+        Assert.Equal(0.6f, wide.transform.localScale.x, 4);
+    }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class HangarTests
@@ -11,7 +12,7 @@ public class HangarTests
     public void OpeningTheHangarCreatesTheSaveAndShowsTheLoadout()
     {
         Player player = new Player();
-        string output = player.Play("show;click Canvas/StartGame;wait 1.5;show");
+        string output = player.Play("show;wait;click Canvas/StartGame;wait 1.5;show");
         Assert.Equal("WVZ", Player.Shown(output.Split("scene")[1], "Canvas/StartGame/Text"));
         Assert.Null(Player.Shown(output.Split("scene")[2], "Canvas/StartGame/Text"));
         Assert.Equal("4", Player.Shown(output, ARMOR));
@@ -128,5 +129,15 @@ public class HangarTests
     {
         string output = new Player().Play("click Canvas/StarMap;wait 0.5;show");
         Assert.Contains("scene Assets/_Scenes/StarMap.unity", output);
+    }
+}
+
+public class HangarRulesTests : InProcess
+{
+    [Fact]
+    public void TheHardpointsShowTheMountedWeaponsIcons()
+    {
+        Open(Scenes.BASE);
+        Assert.Same(GameGraphics.ICON_PULSE, GameGraphics.CANVAS.transform.Find("HardpointCenter/Icon").GetComponent<Image>().sprite);
     }
 }

@@ -51,6 +51,18 @@ public class RulesTests
     }
 
     [Fact]
+    public void EachWeaponOfALoadoutTakesItsOwnShareAndArcIsNoEnemysWeapon()
+    {
+        ShipLoadout l = new ShipLoadout();
+        l.getLoadout(2, 10, ShipBallance.DEFENCE_FOCUS, Only("Pulse"));
+        Assert.NotSame(l.WeaponsOutput[0], l.WeaponsOutput[1]);
+        Assert.Equal(4f, l.WeaponsOutput[1].speed, 4);
+        l = new ShipLoadout();
+        l.getLoadout(1, 40, ShipBallance.ATTACK_FOCUS, Only("Arc"));
+        Assert.Equal("Pulse", l.WeaponsOutput[0].weaponType);
+    }
+
+    [Fact]
     public void EnhancementFollowsTheFireRateModAndItsCaps()
     {
         Folder();

@@ -30,6 +30,14 @@ public class StageRulesTests : InProcess
         Put(hero.Weapons[0].shell, fighter.transform.position);
         Wait(0.1f);
         Assert.True(fighter.isInterupted);
+        fighter.armor = 100;
+        for (int i = 0; i < 10; i++)
+        {
+            hero.gameObject.SendMessage("OnTriggerStay", fighter.GetComponent<Collider>());
+            StandIn.Frame();
+        }
+        Wait(0.5f);
+        Assert.True(fighter.isInterupted);
         int before = stage.scores, worth = 0;
         foreach (GameObject unit in new List<GameObject>(wave.Units))
         {
@@ -54,6 +62,7 @@ public class StageRulesTests : InProcess
 
         Ship unit = stage.squadLink.currentWave.Units[0].GetComponent<Ship>();
         int armor = unit.armor;
+        Vector3 zoomed = GameGraphics.MAIN_CAMERA.transform.position += Vector3.forward;
         Put(GameGraphics.COLLECTIBLE_BOOM, hero.transform.position).GetComponent<Collectible>().type = Collectible.COL_BOOM;
         Wait(0.1f);
         Assert.True(unit == null || unit.armor <= armor - 2);
@@ -64,6 +73,18 @@ public class StageRulesTests : InProcess
         Wait(0.1f);
         Assert.Equal(xp + 5, Memory.GAME_MEMORY.xp);
         Assert.True(stage.scores >= scores + 50);
+        Wait(0.6f);
+        Assert.Equal(zoomed, GameGraphics.MAIN_CAMERA.transform.position);
+    }
+
+    [Fact]
+    public void ABoomBeforeTheFirstWaveOnlyScores()
+    {
+        Stage(0);
+        Put(GameGraphics.COLLECTIBLE_BOOM, hero.transform.position).GetComponent<Collectible>().type = Collectible.COL_BOOM;
+        Wait(0.1f);
+        Assert.Null(stage.squadLink.currentWave);
+        Assert.Equal(50, stage.scores);
     }
 
     [Fact]

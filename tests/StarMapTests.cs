@@ -36,7 +36,9 @@ public class StarMapRulesTests : InProcess
     public void ThePaneAndTheExitZoomOutThePlanetZoomedInto()
     {
         Open(Scenes.STAR_MAP);
+        Open(Scenes.STAR_MAP);
         GameObject silva = GameObject.Find("Silva");
+        Text silvaName = silva.GetComponent<ZoomToPlanet>().info.transform.Find("PlanetName").GetComponent<Text>();
         ZoomToPlanet other = Put(silva, new Vector3(-3f, 0f, 2f)).GetComponent<ZoomToPlanet>();
         other.info = Object.Instantiate(silva.GetComponent<ZoomToPlanet>().info, GameGraphics.CANVAS.transform);
         StarMapCamera camera = Camera.main.GetComponent<StarMapCamera>();
@@ -45,6 +47,7 @@ public class StarMapRulesTests : InProcess
             Wait(1f);
             StandIn.Click(other.gameObject);
             Wait(1f);
+            Assert.True(silvaName.color.a < 0.1f);
             StandIn.Click(zoomOut);
             Wait(1f);
             Assert.Same(other.transform, camera.lookAtTarget);

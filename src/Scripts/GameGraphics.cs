@@ -5,7 +5,7 @@ using UnityEngine.PostProcessing;
 public static class GameGraphics {
 
 	#region COLORS
-	public static Color DAY_ATMOSPHERE_COLOR = new Color(120, 140, 150);
+	public static Color DAY_ATMOSPHERE_COLOR = new Color(120 / 255f, 140 / 255f, 150 / 255f);
 	public static Color NIGHT_ATMOSPHERE_COLOR = new Color(0.0f, 0.07f, 0.15f, 1);
 	public static Color RED_EMISSION = new Color(0.8f, 0.3f, 0.3f, 1f);
 	public static Color COLOR_MAT_BLACK = new Color(0.03f, 0.03f, 0.03f);

@@ -593,6 +593,7 @@ public class Ship : MonoBehaviour
 			stopFire(true);
 			isInterupted = true;
 			// start count before restore from interuption
+			CancelInvoke (RESTORE_OBJ_POS);
 			InvokeRepeating (RESTORE_OBJ_POS, 0.1f, 0.05f);
 	}
 

@@ -86,7 +86,7 @@ public class ShipLoadout {
         Dictionary<string, WeaponBallance> _Weapons;
 		totalPoints = getLoadoutPoints(_level);
 		xpWorth = XP_BASE * _level;
-		shipFocus = _shipFocus != null ? _shipFocus : Focus[(int)(Random.value * Focus.Length)];
+		shipFocus = _shipFocus != null ? _shipFocus : Focus[Mathf.Clamp((int)(Random.value * Focus.Length), 0, Focus.Length - 1)];
 		_Weapons = _Ship_Weapons != null ? _Ship_Weapons : cloneWeaponsList();
 		WeaponNames = new List<string>(_Weapons.Keys);
 		getPoints();
@@ -111,7 +111,7 @@ public class ShipLoadout {
 			}
 			for (int i = 0; i < weaponsCount; i++) {
 				weaponBallance.fireFrq = frqFireAdditions;
-				WeaponsOutput.Add(weaponBallance);
+				WeaponsOutput.Add(weaponBallance.clone());
 				weaponPoints -= weaponBallance.weaponPoints;
 			}
 		}
@@ -182,7 +182,7 @@ public class ShipLoadout {
     void calculateAfford(ref Dictionary<string, WeaponBallance> A) {
         List<string> list = new List<string>(A.Keys);
 		foreach (string item in list) {
-			if (item != "Turret" && ((weaponPoints / A[item].weaponPoints < 1) || (item == "Fighters" && item == "Arc"))) {
+			if (item != "Turret" && ((weaponPoints / A[item].weaponPoints < 1) || (item == "Fighters" || item == "Arc"))) {
 				A.Remove(item);
 				WeaponNames.Remove(item);
 			}

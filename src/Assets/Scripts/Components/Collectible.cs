@@ -106,7 +106,7 @@ public class Collectible : MonoBehaviour {
 			}
 		}
 		GameGraphics.MAIN_CAMERA.shakeFor (.7f, .3f);
-		if (GameGraphics.GAME_STAGE_COMPONENT.squadLink.currentWave.unitsCount != GameGraphics.GAME_STAGE_COMPONENT.squadLink.currentWave.unitsDefeated) {
+		if (wave != null && wave.unitsCount != wave.unitsDefeated) {
 			scoresObject = Instantiate (GameGraphics.MESSAGE_UI, GameGraphics.CANVAS.transform);
 			scoresObject.GetComponent<FadeAndSlide> ().customSprite = GameGraphics.BOOM;
 		}

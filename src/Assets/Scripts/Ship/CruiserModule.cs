@@ -105,7 +105,7 @@ public class CruiserModule : Ship {
 		Dictionary<string, WeaponBallance> wb = new Dictionary<string, WeaponBallance>();
 		wb.Add("Beam", ShipLoadout.getIndependentWeaponBallance("Beam"));
 		
-		GameObject unit =  WaveConnect.Ships.Count > 1 ? WaveConnect.Ships[Random.Range(0, WaveConnect.Ships.Count - 1)] : WaveConnect.Ships[0];
+		GameObject unit =  WaveConnect.Ships.Count > 1 ? WaveConnect.Ships[Random.Range(0, WaveConnect.Ships.Count)] : WaveConnect.Ships[0];
 		int stage = GameGraphics.GAME_STAGE_COMPONENT.squadLink.sb.level;
 		
 		// init units

@@ -163,7 +163,7 @@ public class HeroShip : Ship
         clampedPosition = new Vector3();
         baseRotation = transform.rotation;
 
-        interruptRotation = Quaternion.Euler(transform.rotation.x - GameGraphics.INTERUPTION_ROTATION * 0.5f, 0, transform.rotation.z - GameGraphics.INTERUPTION_ROTATION * 0.5f);
+        interruptRotation = Quaternion.Euler(transform.rotation.eulerAngles.x - GameGraphics.INTERUPTION_ROTATION * 0.5f, 0, transform.rotation.eulerAngles.z - GameGraphics.INTERUPTION_ROTATION * 0.5f);
 
         if (armorUIenabled)
         {

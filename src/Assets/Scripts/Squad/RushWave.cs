@@ -60,8 +60,8 @@ public class RushWave : Wave, IWave
             unit.setLoadout(sb.level, null, null, true);
             unit.flyIn              = true;
             unit.baseRotation = unitGO.transform.rotation;
-            unit.interruptRotation = Quaternion.Euler(unitGO.transform.rotation.x - GameGraphics.INTERUPTION_ROTATION, unitRotation.eulerAngles.y,
-                    unitGO.transform.rotation.z + GameGraphics.INTERUPTION_ROTATION);
+            unit.interruptRotation = Quaternion.Euler(unitGO.transform.rotation.eulerAngles.x - GameGraphics.INTERUPTION_ROTATION, unitRotation.eulerAngles.y,
+                    unitGO.transform.rotation.eulerAngles.z + GameGraphics.INTERUPTION_ROTATION);
 
             GameSound.FlyOut.Play();
             currentUnit++;

@@ -61,8 +61,8 @@ public class TacticalWave : Wave, IWave
             unit.flyIn              = true;
             unit.RawMove            = RawMoves[currentUnit];
             unit.baseRotation = unitGO.transform.rotation;
-            unit.interruptRotation = Quaternion.Euler(unitGO.transform.rotation.x - GameGraphics.INTERUPTION_ROTATION, unitRotation.eulerAngles.y,
-                    unitGO.transform.rotation.z + GameGraphics.INTERUPTION_ROTATION);
+            unit.interruptRotation = Quaternion.Euler(unitGO.transform.rotation.eulerAngles.x - GameGraphics.INTERUPTION_ROTATION, unitRotation.eulerAngles.y,
+                    unitGO.transform.rotation.eulerAngles.z + GameGraphics.INTERUPTION_ROTATION);
 
             GameSound.FlyOut.Play();
             currentUnit++;

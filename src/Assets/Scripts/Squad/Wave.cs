@@ -94,7 +94,7 @@ public class Wave : MonoBehaviour
 	{
 		int killQuantity = Grid.Count - unitsCount;
 		for (int i = 0; i < killQuantity; i++) {
-			Grid.RemoveAt ((int)(Random.value * Grid.Count)); // cut randomly
+			Grid.RemoveAt (Mathf.Clamp ((int)(Random.value * Grid.Count), 0, Grid.Count - 1)); // cut randomly
 		}
 		Grid.Sort ((a, b) => a.z.CompareTo (b.z)); // bigger to the end = to the top from player's end
 	}

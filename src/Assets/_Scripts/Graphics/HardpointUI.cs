@@ -33,7 +33,7 @@ public class HardpointUI : MonoBehaviour {
 
 			}
 
-			this.gameObject.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = Instantiate(s, this.gameObject.transform);
+			this.gameObject.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = s;
 
 		}
 	}

@@ -21,6 +21,7 @@ public class Loading : MonoBehaviour {
 	private void OnEnable(){
 		imageColor.a = 0;
 		image.color = imageColor;
+		time = 0.0f;
 	}
 	
 	private void Update () {

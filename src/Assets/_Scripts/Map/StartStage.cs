@@ -23,7 +23,7 @@ public class StartStage : MonoBehaviour
 		heroShipComponent.targetPosition = new Vector3(0f, heroShipComponent.moveUpY, 6f);
 		heroShipComponent.moveUp = true;
 		heroShipComponent.forwardSpeed = 25f;
-		heroShipComponent.interruptRotation = Quaternion.Euler(transform.rotation.x - GameGraphics.INTERUPTION_ROTATION * 0.1f, 0f, transform.rotation.z - GameGraphics.INTERUPTION_ROTATION * 0.1f);
+		heroShipComponent.interruptRotation = Quaternion.Euler(transform.rotation.eulerAngles.x - GameGraphics.INTERUPTION_ROTATION * 0.1f, 0f, transform.rotation.eulerAngles.z - GameGraphics.INTERUPTION_ROTATION * 0.1f);
 		heroShipComponent.blockStartFire = true;
 		heroShipComponent.interrupt();
 		GameGraphics.LOADOUT_MISC.dustBelow.Play();

@@ -28,7 +28,7 @@ public class ZoomToPlanet : MonoBehaviour {
 	void Start() {
 		starMapCamera = Camera.main.GetComponent<StarMapCamera>();
 		
-		if(Infos == null) {
+		if(Infos == null || System.Array.IndexOf(Infos, info) < 0) {
 			Infos = GameObject.FindGameObjectsWithTag("PlanetInfo");
 		}
 		

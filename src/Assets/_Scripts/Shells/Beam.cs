@@ -12,7 +12,7 @@ public class Beam : Shell
 
 	public const string FIRE_BEAM = "fireBeamAction";
 
-	private static float BEAM_SCALE = 0.6f;
+	private float BEAM_SCALE = 0.6f;
 
 	private static float BEAM_LENGTH = 13f;
 

@@ -137,4 +137,9 @@ public class WeaponBallance
 			patternCapReached = true;
 		}
 	}
+
+	public WeaponBallance clone()
+	{
+		return (WeaponBallance)MemberwiseClone();
+	}
 }
