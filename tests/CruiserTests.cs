@@ -81,7 +81,7 @@ public class CruiserRulesTests : InProcess
     public void AThinBeamLeavesTheCruisersBeamsTheirWidth()
     {
         CruiserModule module = Cruiser().Units[0].GetComponent<CruiserModule>();
-        Weapon thin = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Weapons/Beam"), hero.WeaponPoints[0]).GetComponent<Weapon>();
+        Weapon thin = Object.Instantiate(GameGraphics.WEAPON_BEAM, hero.WeaponPoints[0]).GetComponent<Weapon>();
         Put(thin.shell, Vector3.zero).GetComponent<Beam>().setBeam(0f, 2f, thin.transform);
         Wait(0.1f);
         Beam wide = Put(thin.shell, Vector3.zero).GetComponent<Beam>();
